@@ -1,0 +1,42 @@
+using System;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+using Random = System.Random;
+
+[Serializable]
+public class big_view_box : MonoBehaviour
+{
+	public Camera cam;
+
+	public big_view_box()
+	{
+	}
+
+	public virtual void Start()
+	{
+	}
+
+	/// <summary>
+	/// Re-shows the "value" child that may have been hidden when suggestions were off.
+	/// </summary>
+	public virtual void setValueActive()
+	{
+		((Transform)transform.Find("value")).gameObject.SetActive(true);
+	}
+
+	public virtual void Main()
+	{
+		cam = (Camera)(GameObject.Find("Main Camera").GetComponent<Camera>());
+		game_controller component = (game_controller)(cam.GetComponent(typeof(game_controller)));
+		// With suggestions disabled the value child is hidden, and setValueActive can later reveal
+		// it.
+		if (!component.suggestions_enabled)
+		{
+			((Transform)transform.Find("value")).gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+using Random = System.Random;
+
+[Serializable]
+public class pof_version_menu : MonoBehaviour
+{
+	public pof_version_menu()
+	{
+	}
+
+	public virtual void Start()
+	{
+		// Unlike pof_version, this reads the menu component's flag on "Main Camera" instead of
+		// PlayerPrefs.
+		bool impl = true;
+		GameObject gameObject = GameObject.Find("Main Camera");
+		menu component = (menu)(gameObject.GetComponent(typeof(menu)));
+		if (component.play_for_fun == impl)
+		{
+			Destroy(this.gameObject);
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
