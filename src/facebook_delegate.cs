@@ -125,7 +125,7 @@ public class facebook_delegate : MonoBehaviour
 		
 		// The server marks an unknown key with this text; all saved prefs, including the server
 		// address, are wiped.
-		if(username == "--no--user"){
+		if(username == "--NO--USER--"){
 			PlayerPrefs.DeleteAll();
 			SceneManager.LoadScene ("main_menu");
 

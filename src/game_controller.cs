@@ -841,6 +841,17 @@ public class game_controller : MonoBehaviour {
 Destroy(bonus_tag);
 
 }
+	/// <summary>
+	/// Called when the game-over cover lands on its block: shows the game-over screen once.
+	/// </summary>
+	public virtual void failureMechanism(){
+		game_over_sequence sequence = GameOver.transform.Find("game_over").GetComponent<game_over_sequence>();
+		if(sequence.hasFallen)
+			return;
+		sequence.hasFallen = true;
+		sequence.cvs.enabled = true;
+		sequence.showButtons();
+	}
 public  virtual void fullVersionPromo(){
 		
 		centerTile.SetActive(false);
@@ -894,8 +905,8 @@ public  virtual void fullVersionPromo(){
 				centerTile.SetActive(false);
 				GameObject.Find("AdController").SetActive(false);
 				
-				GameObject.Find("share").SetActive(false);
-				GameObject.Find("play_again").SetActive(false);
+				GameOver.transform.Find("game_over/share").gameObject.SetActive(false);
+				GameOver.transform.Find("game_over/play_again").gameObject.SetActive(false);
 				GameObject.Find("Boxes").SetActive(false);
 				
 				winBlock.SetActive(true);
@@ -1310,7 +1321,7 @@ public void tryExit(){
 	}
     AudioController.GetComponent<audiocontroller>().playButtonClick();
 
-    ab exit = (ab)GameObject.Find("exit").GetComponent(typeof(ab));
+    exit_button exit = (exit_button)GameObject.Find("exit").GetComponent(typeof(exit_button));
     exit.exit();
 	
 }

@@ -204,6 +204,8 @@ public class menu : MonoBehaviour
 	}
 	public virtual  void hideTopScore (  )
 	{
+		top_players.SetActive(false);
+		current_game.SetActive(true);
 	}
 	/// <summary>
 	/// Runs once, from Update, after the top score, jackpot, high score (or no saved user_key),
