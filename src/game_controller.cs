@@ -1467,7 +1467,7 @@ public void updateScore(){
 /// </summary>
 public void centerZoom(int theBox){
 
-
+	bigView = theBox;
 
 	centerTile.transform.Find("big_pit").GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 255);
     

@@ -208,10 +208,10 @@ public static class Scenes
 		GameObject cam = Cam("Main Camera");
 		Add<Global>(cam);
 		settings st = Add<settings>(cam);
-		st.suggestions = Tog("suggestions", st);
-		st.highlighting = Tog("highlighting", st);
-		st.sound = Tog("sound", st);
-		st.simplesuggestions = Tog("simple_suggestions", st);
+		st.suggestions = Tog("suggestions", true, st);
+		st.highlighting = Tog("highlighting", true, st);
+		st.sound = Tog("sound", true, st);
+		st.simplesuggestions = Tog("simple_suggestions", false, st);
 		st.suggestioncover = Obj("suggestion_cover");
 		st.loggedInAs = Txt("loggedInAs", null);
 		Obj("cents").tag = "play_for_jackpot";
@@ -220,10 +220,13 @@ public static class Scenes
 		Add<settings_button>(Obj("settings", canvas));
 	}
 
-	static GameObject Tog(string name, settings st)
+	// isOn: the Inspector value, the first-run default that menu writes.
+	static GameObject Tog(string name, bool isOn, settings st)
 	{
 		GameObject go = Obj(name);
-		Add<Toggle>(go).onValueChanged.AddListener(v => st.saveSettings());
+		Toggle t = Add<Toggle>(go);
+		t.isOn = isOn;
+		t.onValueChanged.AddListener(v => st.saveSettings());
 		return go;
 	}
 

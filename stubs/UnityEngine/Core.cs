@@ -474,7 +474,7 @@ namespace UnityEngine
 			Debug.LogError(e.GetType().Name + " in " + mb.GetType().Name + "." + name + " (" + mb.name + "): " + e.Message);
 		}
 
-		internal static void Send(IEnumerable<GameObject> targets, string method, object value)
+		internal static void Send(IEnumerable<GameObject> targets, string method, object value, bool quiet = false)
 		{
 			bool received = false;
 			foreach (GameObject go in targets.ToList())
@@ -483,7 +483,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
 					if (!mb.destroyed && Call(mb, method, value, value != null)) received = true;
 			}
-			if (!received) Debug.Log("SendMessage " + method + " has no receiver!");
+			if (!received && !quiet) Debug.Log("SendMessage " + method + " has no receiver!");
 		}
 
 		internal static void Awaken(Component c)
@@ -657,8 +657,8 @@ namespace UnityEngine
 				body.transform.position = after;
 				if (hit == null) continue;
 				Collider own = body.GetComponent<Collider>();
-				Send(new[] { body.gameObject }, "OnCollisionEnter", new Collision { gameObject = hit.gameObject, collider = hit });
-				Send(new[] { hit.gameObject }, "OnCollisionEnter", new Collision { gameObject = body.gameObject, collider = own });
+				Send(new[] { body.gameObject }, "OnCollisionEnter", new Collision { gameObject = hit.gameObject, collider = hit }, true);
+				Send(new[] { hit.gameObject }, "OnCollisionEnter", new Collision { gameObject = body.gameObject, collider = own }, true);
 			}
 		}
 

@@ -110,7 +110,7 @@ namespace UnityEngine
 		// hidden canvas, the newest first.
 		public static GameObject Named(string name)
 		{
-			return World.objects.Where(g => g.inScene && (g.name == name || Path(g).EndsWith("/" + name)))
+			return World.objects.Where(g => g.inScene && (g.name == name || Path(g) == name || Path(g).EndsWith("/" + name)))
 				.OrderBy(g => g.activeInHierarchy ? 0 : 1).ThenBy(g => Shown(g) ? 0 : 1)
 				.ThenByDescending(g => World.objects.IndexOf(g)).FirstOrDefault();
 		}
