@@ -691,6 +691,7 @@ public class game_controller : MonoBehaviour {
 				centerTile.transform.Find("number_outline").GetComponent<GUIText>().text = "17";
 
 			}
+			centerTile.SetActive(true);
 			centerTile.transform.Find("big_tile").gameObject.SetActive(true);
 
 			canGenerate = false;
