@@ -490,7 +490,7 @@ public class game_controller : MonoBehaviour {
 		{
 			// The timestamps are compared as 14-digit numbers. A gap under 2 drops the request, so
 			// a double tap does not send two drops.
-			int last_random = (int)(System.Convert.ToInt64(System.DateTime.Now.ToString("yyyyMMddHHmmss")) - System.Convert.ToInt64(PlayerPrefs.GetString("last_random")));
+			long last_random = (System.Convert.ToInt64(System.DateTime.Now.ToString("yyyyMMddHHmmss")) - System.Convert.ToInt64(PlayerPrefs.GetString("last_random")));
 			
 			if(last_random<2){
 				

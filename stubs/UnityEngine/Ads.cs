@@ -33,77 +33,58 @@ namespace GoogleMobileAds.Api
         Bottom
     }
 
-    public class InterstitialAd
+    // An ad that fills the screen: shown once, it must be loaded again before the next Show.
+    public abstract class FullScreenAd
     {
         private bool loaded;
-        private bool destroyed;
+        private readonly string kind;
 
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public InterstitialAd(string adUnitId)
+        protected FullScreenAd(string kind)
         {
+            this.kind = kind;
         }
 
-        public void LoadAd(AdRequest request)
-        {
-            if (!destroyed)
-                loaded = true;
-        }
+        protected void Load() => loaded = true;
 
         public bool IsLoaded() => loaded;
 
-        // An interstitial is shown once; it must be loaded again before the next Show.
         public void Show()
         {
             if (!loaded)
                 return;
             loaded = false;
-            Player.Out.WriteLine("[ad] interstitial");
+            Player.Out.WriteLine("[ad] " + kind);
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
 
-        public void Destroy()
-        {
-            destroyed = true;
-            loaded = false;
-        }
-    }
-
-    public class RewardBasedVideoAd
-    {
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
-
-        private bool loaded;
-
-        public event EventHandler<EventArgs> OnAdClosed;
-
-        private RewardBasedVideoAd()
-        {
-        }
-
-        public void LoadAd(AdRequest request, string adUnitId)
-        {
-            loaded = true;
-        }
-
-        public bool IsLoaded() => loaded;
-
-        // A video is shown once; it must be loaded again before the next Show.
-        public void Show()
-        {
-            if (!loaded)
-                return;
-            loaded = false;
-            Player.Out.WriteLine("[ad] rewarded video");
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
-        }
-
-        // For tests: the shared instance forgets its loaded video and its handlers.
+        // For tests: the ad forgets its loaded state and its handlers.
         public void Reset()
         {
             loaded = false;
             OnAdClosed = null;
         }
+    }
+
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) : base("interstitial")
+        {
+        }
+
+        public void LoadAd(AdRequest request) => Load();
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
+    {
+        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+
+        private RewardBasedVideoAd() : base("rewarded video")
+        {
+        }
+
+        public void LoadAd(AdRequest request, string adUnitId) => Load();
     }
 
     // Nothing is drawn here, so a banner has no state to keep.
