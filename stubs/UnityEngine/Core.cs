@@ -175,8 +175,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		public void StopAllCoroutines() { World.coroutines.RemoveAll(c => c.owner == this); }
-
 		public void Invoke(string method, float time) { World.invokes.Add(new World.Invocation { owner = this, method = method, at = Time.time + time, rate = -1 }); }
 
 		public void InvokeRepeating(string method, float time, float rate)
@@ -185,7 +183,6 @@ namespace UnityEngine
 		}
 
 		public void CancelInvoke() { World.invokes.RemoveAll(i => i.owner == this); }
-		public void CancelInvoke(string method) { World.invokes.RemoveAll(i => i.owner == this && i.method == method); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -286,7 +283,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape, Return, Space, Backspace, Tab, Menu }
+	public enum KeyCode { None, Escape }
 
 	public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
 
@@ -359,16 +356,12 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public bool isPlaying;
-
 		public void Play()
 		{
-			isPlaying = true;
 			if (AudioListener.volume > 0) Player.Out.WriteLine("[sound] " + name);
 		}
 
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 	}
 
 	public static class AudioListener
