@@ -42,11 +42,10 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			GameObject go = original as GameObject ?? (original as Component).gameObject;
-			GameObject copy = World.Clone(go);
+			GameObject copy = World.Clone((GameObject)(Object)original);
 			copy.transform.position = position;
 			World.Activate(copy);
-			return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
+			return copy as T;
 		}
 
 		public static Object[] FindObjectsOfType(Type type)
@@ -144,10 +143,8 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal object waitFor;
 		internal float resumeAt;
 		internal int resumeFrame;
-		internal bool done;
 	}
 
 	public class WaitForSeconds
@@ -571,21 +568,17 @@ namespace UnityEngine
 				if (!more) { co.stack.Pop(); continue; }
 				object y = top.Current;
 				if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-				co.waitFor = y;
 				co.resumeFrame = frame + 1;
 				co.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : 0;
 				return;
 			}
-			co.done = true;
 			coroutines.Remove(co);
 		}
 
+		// The next frame, and for a WaitForSeconds once its time has come.
 		static bool Ready(Coroutine co)
 		{
-			if (frame < co.resumeFrame) return false;
-			if (co.waitFor is WaitForSeconds) return Time.time >= co.resumeAt - 0.0001f;
-			if (co.waitFor is Coroutine other) return other.done;
-			return true;
+			return frame >= co.resumeFrame && Time.time >= co.resumeAt - 0.0001f;
 		}
 
 		internal static void RunStarts()

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Net.Http;
 using System.Text;
 
@@ -55,10 +54,7 @@ namespace UnityEngine
                 if (form != null)
                     request.Content = new FormUrlEncodedContent(form.fields);
                 using HttpResponseMessage response = client.Send(request);
-                var body = new MemoryStream();
-                using (Stream stream = response.Content.ReadAsStream())
-                    stream.CopyTo(body);
-                byte[] bytes = body.ToArray();
+                byte[] bytes = response.Content.ReadAsByteArrayAsync().Result;
                 text = Encoding.UTF8.GetString(bytes);
                 bytesDownloaded = bytes.Length;
                 if (!response.IsSuccessStatusCode)

@@ -12,7 +12,6 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        private static readonly object gate = new object();
         // Values are string or int; a key holds one or the other.
         private static Dictionary<string, object> values;
         // The file loaded at first use, or null when PLAYERPREFS_FILE was not set then.
@@ -20,10 +19,7 @@ namespace UnityEngine
 
         public static string GetString(string key)
         {
-            lock (gate)
-            {
-                return Store().TryGetValue(key, out object v) && v is string s ? s : "";
-            }
+            return Store().TryGetValue(key, out object v) && v is string s ? s : "";
         }
 
         public static void SetString(string key, string value)
@@ -33,10 +29,7 @@ namespace UnityEngine
 
         public static int GetInt(string key)
         {
-            lock (gate)
-            {
-                return Store().TryGetValue(key, out object v) && v is int i ? i : 0;
-            }
+            return Store().TryGetValue(key, out object v) && v is int i ? i : 0;
         }
 
         public static void SetInt(string key, int value)
@@ -46,69 +39,48 @@ namespace UnityEngine
 
         public static bool HasKey(string key)
         {
-            lock (gate)
-            {
-                return Store().ContainsKey(key);
-            }
+            return Store().ContainsKey(key);
         }
 
         public static void DeleteKey(string key)
         {
-            lock (gate)
-            {
-                if (Store().Remove(key))
-                    Write();
-            }
+            if (Store().Remove(key))
+                Write();
         }
 
         public static void DeleteAll()
         {
-            lock (gate)
-            {
-                Store().Clear();
-                Write();
-            }
+            Store().Clear();
+            Write();
         }
 
         // Every change is already written; this writes the file once more.
         public static void Save()
         {
-            lock (gate)
-            {
-                Store();
-                Write();
-            }
+            Store();
+            Write();
         }
 
         // For the console player's `prefs` and for tests: every key with its value as text, sorted by key.
         public static SortedDictionary<string, string> Entries()
         {
-            lock (gate)
-            {
-                var result = new SortedDictionary<string, string>(StringComparer.Ordinal);
-                foreach (var pair in Store())
-                    result[pair.Key] = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
-                return result;
-            }
+            var result = new SortedDictionary<string, string>(StringComparer.Ordinal);
+            foreach (var pair in Store())
+                result[pair.Key] = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+            return result;
         }
 
         // For tests: forgets what is in memory; the next use loads again per PLAYERPREFS_FILE as it is then.
         public static void Reset()
         {
-            lock (gate)
-            {
-                values = null;
-                file = null;
-            }
+            values = null;
+            file = null;
         }
 
         private static void Set(string key, object value)
         {
-            lock (gate)
-            {
-                Store()[key] = value;
-                Write();
-            }
+            Store()[key] = value;
+            Write();
         }
 
         private static Dictionary<string, object> Store()

@@ -18,28 +18,9 @@ namespace Boo.Lang.Runtime
 {
     public static class RuntimeServices
     {
-        // Concatenation when either side is a string (the typed overloads let the result be assigned
-        // to a string directly), else a numeric addition.
-        public static string op_Addition(string lhs, string rhs) => lhs + rhs;
-        public static string op_Addition(string lhs, object rhs) => lhs + rhs;
-        public static string op_Addition(object lhs, string rhs) => lhs + rhs;
-
-        public static object op_Addition(object lhs, object rhs)
-        {
-            if (lhs is string || rhs is string)
-                return Convert.ToString(lhs, CultureInfo.InvariantCulture) + Convert.ToString(rhs, CultureInfo.InvariantCulture);
-            if (!IsNumber(lhs) || !IsNumber(rhs))
-                throw new InvalidOperationException("Operator + cannot be applied to " + TypeName(lhs) + " and " + TypeName(rhs));
-            if (lhs is decimal || rhs is decimal)
-                return Convert.ToDecimal(lhs) + Convert.ToDecimal(rhs);
-            if (lhs is double || rhs is double)
-                return Convert.ToDouble(lhs) + Convert.ToDouble(rhs);
-            if (lhs is float || rhs is float)
-                return Convert.ToSingle(lhs) + Convert.ToSingle(rhs);
-            if (lhs is long || rhs is long || lhs is uint || rhs is uint || lhs is ulong || rhs is ulong)
-                return Convert.ToInt64(lhs) + Convert.ToInt64(rhs);
-            return Convert.ToInt32(lhs) + Convert.ToInt32(rhs);
-        }
+        // The scripts add strings only: concatenation, typed string so the result can be assigned directly.
+        public static string op_Addition(object lhs, object rhs) =>
+            Convert.ToString(lhs, CultureInfo.InvariantCulture) + Convert.ToString(rhs, CultureInfo.InvariantCulture);
 
         public static object Coerce(object value, Type toType)
         {
@@ -69,8 +50,6 @@ namespace Boo.Lang.Runtime
         private static bool IsNumber(object o) =>
             o is sbyte || o is byte || o is short || o is ushort || o is int || o is uint
             || o is long || o is ulong || o is float || o is double || o is decimal;
-
-        private static string TypeName(object o) => o == null ? "null" : o.GetType().Name;
     }
 }
 
