@@ -20,26 +20,13 @@ namespace GameServer
 
     public class TopScore { public string Username; public string Score; public string Date; }
 
-    public class Bonus
-    {
-        public string Multiplier = "", Jackpot = "", OriginalJackpot = "", IndividualBonusShareEnabled = "",
-            IndividualBonusShareGameSpacing = "", IndividualBonusShareTitle = "", IndividualBonusShareMessage = "",
-            IndividualBonusShareMultiple = "";
-
-        public Dictionary<string, string> ToMap() => new Dictionary<string, string> {
-            ["multiplier"] = Multiplier, ["jackpot"] = Jackpot, ["original_jackpot"] = OriginalJackpot,
-            ["individual_bonus_share_enabled"] = IndividualBonusShareEnabled,
-            ["individual_bonus_share_game_spacing"] = IndividualBonusShareGameSpacing,
-            ["individual_bonus_share_title"] = IndividualBonusShareTitle,
-            ["individual_bonus_share_message"] = IndividualBonusShareMessage,
-            ["individual_bonus_share_multiple"] = IndividualBonusShareMultiple };
-    }
-
     public class Settings
     {
         public string Jackpot = "$1,000";
         public OfflineInfo Offline;        // null: online
-        public Bonus Bonus;                // null: no bonus
+        // The bonus fields (multiplier, jackpot, original_jackpot, individual_bonus_share_*) as the server sends them;
+        // null: no bonus.
+        public Dictionary<string, string> Bonus;
         public string State = "Nevada";
         public bool Legal = true;
         public string PaymentMethod = "";  // "": none
@@ -59,14 +46,7 @@ namespace GameServer
             if (root.TryGetProperty("offline", out e) && e.ValueKind == JsonValueKind.Object)
                 s.Offline = new OfflineInfo { Title = Field(e, "title"), Message = Field(e, "message") };
             if (root.TryGetProperty("bonus", out e) && e.ValueKind == JsonValueKind.Object)
-                s.Bonus = new Bonus {
-                    Multiplier = Field(e, "multiplier"), Jackpot = Field(e, "jackpot"),
-                    OriginalJackpot = Field(e, "original_jackpot"),
-                    IndividualBonusShareEnabled = Field(e, "individual_bonus_share_enabled"),
-                    IndividualBonusShareGameSpacing = Field(e, "individual_bonus_share_game_spacing"),
-                    IndividualBonusShareTitle = Field(e, "individual_bonus_share_title"),
-                    IndividualBonusShareMessage = Field(e, "individual_bonus_share_message"),
-                    IndividualBonusShareMultiple = Field(e, "individual_bonus_share_multiple") };
+                s.Bonus = e.EnumerateObject().ToDictionary(p => p.Name, p => Text(p.Value));
             if (root.TryGetProperty("state", out e)) s.State = Text(e);
             if (root.TryGetProperty("legal", out e)) s.Legal = e.ValueKind == JsonValueKind.True || Text(e).ToLowerInvariant() == "true";
             if (root.TryGetProperty("payment_method", out e)) s.PaymentMethod = Text(e);
@@ -84,7 +64,7 @@ namespace GameServer
 
     public class Server
     {
-        class User { public string Name, Email, Password, Key, FacebookUid; public int Best = -1; public string BestDate; }
+        class User { public string Name, Key, FacebookUid; public int Best = -1; public string BestDate; }
         class Game { public int Id; public string UserKey; public string[] Board = new string[34]; public int Waiting; public bool Finished; }
 
         public string Url;
@@ -183,9 +163,9 @@ namespace GameServer
         User ByName(string name) => users.FirstOrDefault(u => string.Equals(u.Name, name, StringComparison.OrdinalIgnoreCase));
         Game GameOf(string id) => games.TryGetValue(ToInt(id), out var g) ? g : null;
 
-        User AddUser(string name, string email, string password, string uid)
+        User AddUser(string name, string uid)
         {
-            var user = new User { Name = name, Email = email, Password = password, FacebookUid = uid,
+            var user = new User { Name = name, FacebookUid = uid,
                 Key = RandomNumberGenerator.GetHexString(32, true) };
             users.Add(user);
             return user;
@@ -221,7 +201,7 @@ namespace GameServer
                 case "signup":
                     if (ByName(Get(f, "username")) != null) return "Username already taken";
                     if (Get(f, "password") != Get(f, "password_confirm")) return "Passwords do not match";
-                    return AddUser(Get(f, "username"), Get(f, "email_address"), Get(f, "password"), null).Key;
+                    return AddUser(Get(f, "username"), null).Key;
                 case "userinfo": return user == null ? "--NO--USER--" : user.Name;
                 case "highscore":
                     if (user == null) return "x";
@@ -229,7 +209,7 @@ namespace GameServer
                 case "userpay": return string.IsNullOrEmpty(settings.PaymentMethod) ? "0" : settings.PaymentMethod;
                 case "bonus":
                     if (user == null) return "x";
-                    return settings.Bonus == null ? "" : Json(settings.Bonus.ToMap());
+                    return settings.Bonus == null ? "" : Json(settings.Bonus);
                 case "fblogin":
                     string uid = Get(f, "facebook_uid");
                     User known = users.FirstOrDefault(u => uid != "" && u.FacebookUid == uid);
@@ -237,7 +217,7 @@ namespace GameServer
                 case "fbsignup":
                     string name = Get(f, "username");
                     if (name.Trim() == "" || ByName(name) != null) return "fail";
-                    return Json(new { result = "login", user_key = AddUser(name, "", "", Get(f, "facebook_uid")).Key });
+                    return Json(new { result = "login", user_key = AddUser(name, Get(f, "facebook_uid")).Key });
             }
             return "x";
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 using GameServer;
@@ -227,9 +228,9 @@ public class GameTests : GameTest
 	{
 		string url = server.Url;
 		server.Stop();
-		server = Server.Start(url, new Settings { Bonus = new Bonus { Multiplier = "0", OriginalJackpot = "$500",
-			IndividualBonusShareEnabled = "1", IndividualBonusShareGameSpacing = "3", IndividualBonusShareTitle = "Share and win",
-			IndividualBonusShareMessage = "Tell a friend", IndividualBonusShareMultiple = "2" } });
+		server = Server.Start(url, new Settings { Bonus = new Dictionary<string, string> { ["multiplier"] = "0", ["original_jackpot"] = "$500",
+			["individual_bonus_share_enabled"] = "1", ["individual_bonus_share_game_spacing"] = "3", ["individual_bonus_share_title"] = "Share and win",
+			["individual_bonus_share_message"] = "Tell a friend", ["individual_bonus_share_multiple"] = "2" } });
 		// The first offer; then the spacing counts games (global_game_count, one more each game) since the last.
 		foreach (var (last, count, offered) in new[] { (0, 0, true), (10, 11, false), (10, 12, true) })
 		{

@@ -110,7 +110,7 @@ public class MenuTests : GameTest
 		Assert.Equal(1f, Alpha);
 
 		// A signed-in player while the server runs a bonus: the bonus jackpot and its tag.
-		Restart(new Settings { Bonus = new Bonus { Multiplier = "2", Jackpot = "$2,000" } });
+		Restart(new Settings { Bonus = new Dictionary<string, string> { ["multiplier"] = "2", ["jackpot"] = "$2,000" } });
 		string key = SignUp("lucky");
 		Start("main_menu", true, "user_key", key, "username", "lucky");
 		Player.Wait(1);
