@@ -43,16 +43,21 @@ public class json
 
 	public virtual string getString(int index)
 	{
-		if (root.ValueKind != JsonValueKind.Array || index < 0 || index >= root.GetArrayLength())
+		if (!hasElement(index))
 			return string.Empty;
 		return asString(root[index]);
 	}
 
 	public virtual json getObject(int index)
 	{
-		if (root.ValueKind != JsonValueKind.Array || index < 0 || index >= root.GetArrayLength())
+		if (!hasElement(index))
 			return null;
 		return new json(root[index]);
+	}
+
+	private bool hasElement(int index)
+	{
+		return root.ValueKind == JsonValueKind.Array && index >= 0 && index < root.GetArrayLength();
 	}
 
 	private static string asString(JsonElement value)

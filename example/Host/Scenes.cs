@@ -380,11 +380,7 @@ public static class Scenes
 		Add<SpriteRenderer>(home);
 		Add<Collider2D>(home);
 		Add<Button>(home).onClick.AddListener(gc.quitGame);
-		GameObject exit = Obj("exit", hud);
-		Add<SpriteRenderer>(exit);
-		Add<Image>(exit);
-		Add<Collider2D>(exit);
-		Add<exit_button>(exit).dialog = dialog;
+		Add<SpriteRenderer>(Exit(hud, dialog, false));
 		GameObject help = Obj("help", hud);
 		SpriteRenderer helpSr = Add<SpriteRenderer>(help);
 		Add<Collider2D>(help);
