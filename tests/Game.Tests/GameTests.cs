@@ -53,7 +53,6 @@ public class GameTests : GameTest
 	}
 
 	static string Pref(string[] prefs, string key) { return prefs[Array.IndexOf(prefs, key) + 1]; }
-	static game_controller Gc { get { return Get<game_controller>("Game Camera"); } }
 	static string BoxText(int n, string child) { return Get<GUIText>("box_" + n + "/" + child).text; }
 	static byte Alpha(int n, string highlight) { return ((Color32)Get<SpriteRenderer>("box_" + n + "/" + highlight).color).a; }
 	static string Today { get { return DateTime.Now.ToString().Split(' ')[0].Replace("/", "."); } }
@@ -61,7 +60,7 @@ public class GameTests : GameTest
 	// A draw as a person taps it. The device's last draw was a minute ago (the code's 2-second throttle).
 	string Draw()
 	{
-		PlayerPrefs.SetString("last_random", DateTime.Now.AddMinutes(-1).ToString("yyyyMMddHHmmss"));
+		PlayerPrefs.SetString("last_random", Stamp(-60));
 		string printed = Do("click new_number_up");
 		Player.Step(3); // the drop and getnumber replies
 		return printed;
@@ -226,9 +225,7 @@ public class GameTests : GameTest
 	[Fact]
 	public void BonusShareBySpacing()
 	{
-		string url = server.Url;
-		server.Stop();
-		server = Server.Start(url, new Settings { Bonus = new Dictionary<string, string> { ["multiplier"] = "0", ["original_jackpot"] = "$500",
+		Restart(new Settings { Bonus = new Dictionary<string, string> { ["multiplier"] = "0", ["original_jackpot"] = "$500",
 			["individual_bonus_share_enabled"] = "1", ["individual_bonus_share_game_spacing"] = "3", ["individual_bonus_share_title"] = "Share and win",
 			["individual_bonus_share_message"] = "Tell a friend", ["individual_bonus_share_multiple"] = "2" } });
 		// The first offer; then the spacing counts games (global_game_count, one more each game) since the last.

@@ -58,6 +58,18 @@ public abstract class GameTest : IDisposable
 	protected static GameObject Obj(string name) { return Player.Named(name); }
 	protected static T Get<T>(string name) { return Player.Named(name).GetComponent<T>(); }
 	protected static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
+	protected static game_controller Gc { get { return Get<game_controller>("Game Camera"); } }
+
+	// A real-clock stamp as the code's throttles keep them (last_random, last_exit), some seconds from now.
+	protected static string Stamp(int seconds) { return DateTime.Now.AddSeconds(seconds).ToString("yyyyMMddHHmmss"); }
+
+	// The server started again with other settings on the same address; what it held is gone.
+	protected void Restart(Settings settings)
+	{
+		string url = server.Url;
+		server.Stop();
+		server = Server.Start(url, settings);
+	}
 
 	// A request straight to the server, for what a device would already hold (a user, a game).
 	protected string Post(string file, params string[] fields)

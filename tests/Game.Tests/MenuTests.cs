@@ -26,13 +26,6 @@ public class MenuTests : GameTest
 		return d.transform.Find("container/button_2").gameObject.activeSelf ? s + "|" + t("button_2/text") : s;
 	}
 
-	void Restart(Settings settings)
-	{
-		string url = server.Url;
-		server.Stop();
-		server = Server.Start(url, settings);
-	}
-
 	// The server out of reach (a closed port) or back, its state kept.
 	void Reach(bool on)
 	{

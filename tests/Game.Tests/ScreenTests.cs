@@ -8,8 +8,6 @@ using Xunit;
 // Jobs 12-14, 16, 18-21: the settings screens, exit, help, sound, dialogs, motion and labels, contacts.
 public class ScreenTests : GameTest
 {
-	static game_controller Gc { get { return Get<game_controller>("Game Camera"); } }
-
 	// The dialogs whose canvas shows, and the newest one's title | text | BUTTON_1 | BUTTON_2.
 	static GameObject[] Shown() { return GameObject.FindGameObjectsWithTag("dialog").Where(d => d.GetComponent<Canvas>().enabled).ToArray(); }
 	static string DialogText()
@@ -24,9 +22,6 @@ public class ScreenTests : GameTest
 			"simplesuggestions_on", "false", "highlighting_on", "true", "sound", "true" }.Concat(more).ToArray()));
 		Player.Wait(1);
 	}
-
-	// A real-clock stamp as the throttles keep them, some seconds from now.
-	static string Stamp(int seconds) { return DateTime.Now.AddSeconds(seconds).ToString("yyyyMMddHHmmss"); }
 
 	// Draws, and places each number in the lowest box that takes it, until a number fits nowhere.
 	void PlayToLoss()
