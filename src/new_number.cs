@@ -26,6 +26,7 @@ public class new_number : MonoBehaviour
 		isPressed = true;
 		GameObject.Find("AudioController").GetComponent<audiocontroller>().playButtonClick();
 		game_controller gc = GameObject.Find("Game Camera").GetComponent<game_controller>();
+		gc.scorecontainer.GetComponent<score_controller>().press();
 		// A press while a drawn number still waits to be placed.
 		if (!gc.canGenerate && gc.currentNumber != 0 && !gc.gameIsOver)
 		{
@@ -37,6 +38,7 @@ public class new_number : MonoBehaviour
 	{
 		isPressed = false;
 		game_controller gc = GameObject.Find("Game Camera").GetComponent<game_controller>();
+		gc.scorecontainer.GetComponent<score_controller>().unpress();
 		if (gc.canGenerate)
 		{
 			gc.StartCoroutine(gc.generateRandom());

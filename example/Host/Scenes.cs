@@ -234,7 +234,9 @@ public static class Scenes
 	{
 		Audio();
 		Dialog();
-		Add<termsandconditions>(Cam("Main Camera"));
+		GameObject cam = Cam("Main Camera");
+		Add<termsandconditions>(cam);
+		Add<audio_check>(cam);
 	}
 
 	static void CreateAccount()
@@ -243,6 +245,7 @@ public static class Scenes
 		GameObject dialog = Dialog();
 		GameObject cam = Cam("Main Camera");
 		Add<Global>(cam);
+		Add<audio_check>(cam);
 		GameObject fields = Obj("signup_fields");
 		GameObject username = Obj("username", fields);
 		GameObject email = Obj("email", fields);
@@ -273,6 +276,7 @@ public static class Scenes
 		Dialog();
 		GameObject cam = Cam("Main Camera");
 		Add<Global>(cam);
+		Add<audio_check>(cam);
 		facebook_delegate fd = Add<facebook_delegate>(cam);
 		fd.connect_button = Obj("connect_button");
 		GameObject desired = Obj("desired_username");
@@ -281,6 +285,9 @@ public static class Scenes
 		GameObject done = Obj("done", desired);
 		Add<Collider2D>(done);
 		Add<facebook_done>(done).cam = cam;
+		GameObject back = Obj("back");
+		Add<Collider2D>(back);
+		Add<back_to_main_menu>(back);
 	}
 
 	static void GameSelection()
@@ -289,6 +296,7 @@ public static class Scenes
 		Dialog();
 		GameObject cam = Cam("Main Camera");
 		Add<Global>(cam);
+		Add<audio_check>(cam);
 		game_selection gs = Add<game_selection>(cam);
 		gs.no_internet = Txt("no_internet", null, false).gameObject;
 		GameObject latest = Obj("getting_latest");
@@ -339,6 +347,7 @@ public static class Scenes
 		gc.RightBoxText = BoxText("RightBoxText");
 		gc.numberDisplay = GTxt("number_display", null);
 		gc.jackpot = Txt("jackpot", null);
+		Add<pof_version>(Txt("fun_label", null).gameObject);
 		gc.bonus_tag = Obj("bonus_tag", null, false);
 		gc.start_halo = Obj("start_halo");
 		gc.winBlock = Obj("winBlock", null, false);
@@ -397,7 +406,10 @@ public static class Scenes
 		GameObject gameHelp = Obj("GameHelp", null, false);
 		Add<Canvas>(gameHelp);
 		Add<help_dialog_controller>(gameHelp);
-		Add<Button>(Obj("close", gameHelp)).onClick.AddListener(() => gameHelp.SetActive(false));
+		GameObject close = Obj("close", gameHelp);
+		Button closeButton = Add<Button>(close);
+		buttonclick click = Add<buttonclick>(close);
+		closeButton.onClick.AddListener(() => { click.clickPlay(); gameHelp.SetActive(false); });
 		hb.GameHelp = gameHelp;
 
 		// settings_container is added after its children's scripts, so they start first.
@@ -454,6 +466,8 @@ public static class Scenes
 		// The cover falls onto the block below it once GameOver shows.
 		GameObject over = Obj("GameOver", null, false);
 		gc.GameOver = over;
+		Add<smoke_puff>(Obj("smoke_animation_large", over));
+		Add<smoke_puff>(Obj("smoke_animation_small", over));
 		GameObject cover = Obj("cover", over);
 		Add<Rigidbody>(cover);
 		cover.transform.position = new Vector3(0, 5, 0);

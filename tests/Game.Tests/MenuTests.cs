@@ -250,6 +250,8 @@ public class MenuTests : GameTest
 
 		Do("load create_account", "click back_to_main");
 		Assert.Equal("main_menu", Scene);
+		Do("load facebook", "click back");
+		Assert.Equal("main_menu", Scene);
 
 		// Not in a game: Escape there asks to exit instead.
 		Start("offline_game", false, NewGamePrefs(key, "tutorial", "10"));

@@ -24,7 +24,7 @@ public class ScreenTests : GameTest
 	}
 
 	// Draws, and places each number in the lowest box that takes it, until a number fits nowhere.
-	void PlayToLoss()
+	void PlayToLoss(float after = 4)
 	{
 		for (int draw = 0; draw < 40 && !Gc.gameIsOver; draw++)
 		{
@@ -33,7 +33,7 @@ public class ScreenTests : GameTest
 			for (int b = 1; b <= 33 && !Gc.canGenerate && !Gc.gameIsOver; b++) Do("click box_" + b);
 		}
 		Assert.True(Gc.gameIsOver);
-		Player.Wait(4);
+		Player.Wait(after);
 	}
 
 	[Fact]
@@ -183,7 +183,7 @@ public class ScreenTests : GameTest
 		Assert.Equal((Color)new Color32(255, 255, 255, 255), help.GetComponent<SpriteRenderer>().color);
 		Assert.True(Obj("GameHelp").activeSelf);
 		Assert.True(Get<Canvas>("GameHelp").enabled);
-		Do("click GameHelp/close");
+		Assert.Contains("[sound] button_click", Do("click GameHelp/close"));
 		Assert.False(Obj("GameHelp").activeSelf);
 	}
 
@@ -196,17 +196,15 @@ public class ScreenTests : GameTest
 		int box = Enumerable.Range(1, 33).First(b => { Do("click box_" + b); return Gc.canGenerate; });
 		Assert.Contains("[sound] box_deselect", Do("click box_" + box));
 		Assert.Contains("[sound] box_select", Do("click box_" + box));
-		PlayToLoss();
+		PlayToLoss(0);
+		// The smoke animations explode when GameOver shows, the small one a second after the large.
+		List<float> explosions = new List<float>();
+		for (int f = 0; f < 150; f++)
+			foreach (string line in Lines(Do("wait 0.03"), "[sound] explosion")) explosions.Add(Time.time);
+		Assert.Equal(2, explosions.Count);
+		Assert.InRange(explosions[1] - explosions[0], 0.99f, 1.04f);
 		string heard = output.ToString();
 		foreach (string sound in new[] { "highlight", "bad_answer", "game_over" }) Assert.Contains("[sound] " + sound, heard);
-		Assert.DoesNotContain("[sound] explosion", heard);
-
-		// No scene holds the smoke animations (game_controller.smokeSmall/smokeLarge are never used): made here
-		// as the editor would place them. The small one waits a second.
-		new GameObject("smoke_animation_large").AddComponent<smoke_puff>();
-		new GameObject("smoke_animation_small").AddComponent<smoke_puff>();
-		Assert.Single(Lines(Do("wait 0.5"), "[sound] explosion"));
-		Assert.Single(Lines(Do("wait 1"), "[sound] explosion"));
 	}
 
 	static string[] Lines(string text, string line) { return text.Split('\n').Where(l => l.Trim() == line).ToArray(); }
@@ -215,6 +213,7 @@ public class ScreenTests : GameTest
 	[Theory]
 	[InlineData("main_menu", "click exit")]
 	[InlineData("offline_game", "click new_number_up")]
+	[InlineData("termsandconditions", "key Escape")]
 	public void MutedWhenSoundIsFalse(string scene, string press)
 	{
 		Start(scene, false, NewGamePrefs(SignUp("quiet"), "tutorial", "10", "suggestions_on", "true", "sound", "False"));
@@ -307,6 +306,9 @@ public class ScreenTests : GameTest
 		Start("game_selection", false, "user_key", key);
 		Player.Step();
 		Assert.Equal("Fetching Latest Jackpot\n", Get<Text>("getting_latest/text").text);
+		Player.Wait(4);
+		Assert.Equal("offline_game", Scene);
+		Assert.Null(GameObject.Find("fun_label"));
 
 		Start("game_selection", false, "play_for_fun", "true");
 		Assert.Equal(new[] { "", ".", "..", "...", "", "." }.Select(d => "Communicating with Server\n" + d),
@@ -317,6 +319,15 @@ public class ScreenTests : GameTest
 		float turned = Obj("SpinningTile").transform.eulerAngles.z;
 		Player.Wait(1);
 		Assert.InRange(Obj("SpinningTile").transform.eulerAngles.z - turned, 29.9f, 30.1f);
+		Assert.NotNull(GameObject.Find("fun_label"));
+
+		// The draw button presses the score labels 5 lower while held.
+		Vector3 rest = Get<RectTransform>("score_container/score").localPosition;
+		Player.PointerDown(Obj("new_number_up"));
+		Assert.Equal(rest.y - 5, Get<RectTransform>("score_container/score").localPosition.y);
+		Assert.Equal(rest.y - 5, Get<RectTransform>("score_container/outline").localPosition.y);
+		Player.PointerUp(Obj("new_number_up"));
+		Assert.Equal(rest, Get<RectTransform>("score_container/score").localPosition);
 	}
 
 	// A contact row as the editor would make it: Toggle -> toggleCheck, a label child; tagged "contact".
