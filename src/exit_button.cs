@@ -37,8 +37,8 @@ public class exit_button : MonoBehaviour
 
 	public virtual void exit ()
 	{
-		// The dialog is created before the checks below; the early return and the unmatched scene
-		// paths leave it alive, never activated.
+		// The dialog is created before the checks below; the early return destroys it, and the
+		// unmatched scene paths leave it alive, never activated.
 		if (PlayerPrefs.HasKey("in_game_settings") && game_scene != null && game_scene.activeSelf == true)PlayerPrefs.DeleteKey("in_game_settings");
 		GameObject newDialog = (GameObject)Instantiate(dialog, new Vector2(0,0), Quaternion.identity);
 		dialog_controller dialogController = ((dialog_controller)newDialog.GetComponent(typeof(dialog_controller)));
@@ -50,7 +50,7 @@ public class exit_button : MonoBehaviour
 			// inside one minute; 12:00:59 to 12:01:00 gives 41.
 			int TimeSpan = (int)(Convert.ToInt64(DateTime.Now.ToString("yyyyMMddHHmmss")) - Convert.ToInt64(PlayerPrefs.GetString("last_exit")));
 			// Ignores repeat presses within three stamp units of the last one.
-			if (TimeSpan < 3)return;
+			if (TimeSpan < 3) { Destroy(newDialog); return; }
 		}
 		PlayerPrefs.SetString("last_exit", DateTime.Now.ToString("yyyyMMddHHmmss"));
 		// When settings was opened from inside a game, the game view is brought back in place of

@@ -543,7 +543,7 @@ public class game_controller : MonoBehaviour {
                      
                    yield break; 
                   }else if ( download.text =="W") { 
-
+                    generating = false;
                     StartCoroutine( gameWin() );
 
                    yield break; 
@@ -576,7 +576,7 @@ public class game_controller : MonoBehaviour {
 					     
 					     yield break; 
 					    }else if ( download.text =="W") {
-
+					      generating = false;
 					      StartCoroutine( gameWin() );
 
 					    yield break; 
@@ -628,7 +628,7 @@ public class game_controller : MonoBehaviour {
 		}
 		
 		if(new_number_timer>10){
-			
+			new_number_timer = 0;
 			StartCoroutine(noInternet("Sorry","There appears to be a problem with your connection."));
 		}
 		
@@ -1382,7 +1382,7 @@ public void ChangeBigView(object direction){
     box_script thisBoxScript = null;
     
     
-    if(bigView<1 && Equals(direction, "left"))
+    if(bigView<=1 && Equals(direction, "left"))
     {
         
         return;
@@ -2271,7 +2271,7 @@ public void centerZoom(int theBox){
 								yield break;
 							}
 							
-							if(PlayerPrefs.GetString("tutorial")!="1" && PlayerPrefs.GetString("tutorial")!="4")
+							if(PlayerPrefs.GetString("tutorial")!="1" && PlayerPrefs.GetString("tutorial")!="2" && PlayerPrefs.GetString("tutorial")!="4")
 								yield break;
 							
 							
@@ -2580,9 +2580,8 @@ public void centerZoom(int theBox){
 					
 					Text jpot = (Text) jackpot.GetComponent(typeof(Text));
 					
-					// FindObjectsOfType returns an array, never null, so this always exits before
-					// the request.
-					if(FindObjectsOfType(typeof(play_for_fun))!=null){
+					// A fun-only build (a play_for_fun marker in the scene) fetches no jackpot.
+					if(FindObjectsOfType(typeof(play_for_fun)).Length>0){
 						
 						yield break;
 					}

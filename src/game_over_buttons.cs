@@ -116,16 +116,18 @@ public class game_over_buttons : MonoBehaviour
             if (gameObject.transform.name == "play_again") {
                 int game = PlayerPrefs.GetInt("game");
                 // Games 3 and 6 show an ad instead of restarting; if the ad is not loaded the
-                // click does nothing.
+                // game restarts at once.
                 if (game == 3) {
                     if (adcomp.interstitial.IsLoaded()) {
                         adcomp.interstitial.Show();
                     }
+                    else restart = true;
                 }
                 else if (game == 6) {
                     if (adcomp.rewardBasedVideo.IsLoaded()) {
                         adcomp.rewardBasedVideo.Show();
                     }
+                    else restart = true;
                 }
                 else {
                     // In play-for-fun mode, games 2 and 4 show a full version promo in place of a

@@ -187,6 +187,7 @@ public class menu : MonoBehaviour
 					// Stops every InvokeRepeating on this component, including the connectTimer
 					// ticks, so the slow-connection banner cannot be re-shown once the menu is up.
 					CancelInvoke();
+					faded = true;
 					StartCoroutine( showMenuElements () ) ;
 				}
 			}
@@ -209,8 +210,8 @@ public class menu : MonoBehaviour
 	}
 	/// <summary>
 	/// Runs once, from Update, after the top score, jackpot, high score (or no saved user_key),
-	/// online check, "welcomed" and "play_to_win" are all in place. The faded flag set at the end
-	/// keeps Update from starting it a second time.
+	/// online check, "welcomed" and "play_to_win" are all in place. The faded flag Update sets
+	/// before starting it keeps Update from starting it a second time.
 	/// </summary>
 	public virtual  IEnumerator showMenuElements (  )
 	{
@@ -274,6 +275,7 @@ public class menu : MonoBehaviour
 			{
 				alp.alpha = 1;
 			}
+			yield return null;
 		}
 		Canvas_2.SetActive(true);
 		faded = true;
@@ -569,14 +571,14 @@ public class menu : MonoBehaviour
 			yield return new WaitForSeconds( 1 );
 			maxWait--;
 		}
-		// A timeout opens the no-location dialog. The status test below can still open a second
-		// dialog, or pass when the status is neither Failed nor Initializing.
+		// A timeout opens the no-location dialog; otherwise a Failed status opens it, and any other
+		// status sends the position.
 		if (maxWait < 1)
 		{
 			print("Timed out");
 			noLocation();
 		}
-		if (Input.location.status == LocationServiceStatus.Failed)
+		else if (Input.location.status == LocationServiceStatus.Failed)
 		{
 			noLocation();
 		}
@@ -858,6 +860,7 @@ public class menu : MonoBehaviour
 			yield return download;
 			if (!(string.IsNullOrEmpty(download.error)))
 			{
+				updateJackpot(((object)(PlayerPrefs.GetString("jackpot"))));
 				 yield break ;
 			}
 			// An empty reply means no bonus, and the stored jackpot is shown as-is.

@@ -21,7 +21,7 @@ public class pof_version_menu : MonoBehaviour
 		bool impl = true;
 		GameObject gameObject = GameObject.Find("Main Camera");
 		menu component = (menu)(gameObject.GetComponent(typeof(menu)));
-		if (component.play_for_fun == impl)
+		if (component.play_for_fun != impl)
 		{
 			Destroy(this.gameObject);
 		}

@@ -15,9 +15,9 @@ public class termsandconditions : MonoBehaviour
     // or fails.
     NativeDialogs.Instance.ShowProgressDialog("Please Wait", String.Empty, cancellable, true);
     StartCoroutine(getTerms());
-    // Stored before the download finishes, so Escape during loading reloads this same scene,
-    // because prev_scene now always names it.
-    PlayerPrefs.SetString("prev_scene", "termsandconditions");
+    // Stored before the download finishes, so Escape during loading also returns to the scene
+    // before this one, which Global (absent here) recorded as current_scene.
+    PlayerPrefs.SetString("prev_scene", PlayerPrefs.GetString("current_scene"));
 }
 
     public virtual void  Update()

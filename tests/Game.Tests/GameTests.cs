@@ -367,6 +367,16 @@ public class GameTests : GameTest
 		Assert.Equal("?", Get<GUIText>("centerTile/number").text);
 		Assert.False(Gc.canGenerate);
 		Assert.Equal("1", Get<Text>("score_container/score").text);
+
+		// The zoomed view stops at box 1: the left arrow there does nothing (and throws nothing).
+		Gc.setCurrentNumber(5, null);
+		Do("click box_1");
+		System.IO.TextWriter stderr = Console.Error;
+		System.IO.StringWriter errors = new System.IO.StringWriter();
+		Console.SetError(errors);
+		Do("click arrow_left");
+		Console.SetError(stderr);
+		Assert.Equal((1, ""), (Gc.bigView, errors.ToString()));
 	}
 
 	[Fact]

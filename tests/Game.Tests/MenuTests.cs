@@ -46,7 +46,9 @@ public class MenuTests : GameTest
 		string game = Post("game.php", "action", "new", "user_key", key).Split(':')[0];
 		Assert.Equal("L", Post("game.php", "action", "drop", "game_id", game, "drop_string", ",5,3"));
 		Start("main_menu", false, "user_key", key, "username", "menuer");
-		Player.Wait(2);
+		for (int i = 0; i < 90 && Alpha == 0; i++) Player.Step();
+		Assert.InRange(Alpha, 0.01f, 0.99f); // the reveal fades in over frames
+		Player.Wait(1);
 		Assert.Equal(new[] { "true", "false", "true", "true" },
 			new[] { "suggestions_on", "simplesuggestions_on", "highlighting_on", "sound" }.Select(PlayerPrefs.GetString));
 		Assert.Equal(1f, AudioListener.volume);
@@ -64,7 +66,7 @@ public class MenuTests : GameTest
 		Assert.True(Obj("Canvas_2").activeSelf);
 		Assert.Null(Obj("welcome"));
 		Assert.Null(Obj("jackpot_label"));
-		Assert.Null(Obj("fun_label"));
+		Assert.NotNull(Obj("fun_label"));
 		Assert.Equal(1f, Alpha);
 
 		// The next start with "sound" saved as "False" is muted (the defaults are not written again).
@@ -91,7 +93,7 @@ public class MenuTests : GameTest
 		Do("click button_1");
 		Assert.Equal("Checking Location...|The app may close if there is a problem accessing your gps.|PLEASE WAIT..", DialogShown());
 		Assert.False(Get<Button>("button_1").interactable);
-		Player.Wait(3.5f);
+		Player.Wait(4);
 		Assert.Null(DialogShown());
 		Assert.Equal("Nevada", PlayerPrefs.GetString("player_state"));
 		Assert.Equal("true", PlayerPrefs.GetString("play_to_win"));
@@ -167,6 +169,8 @@ public class MenuTests : GameTest
 		Assert.Contains("[progress] Please Wait\n[progress] hidden\n[message box] 33 Numbers Terms & Conditions: These are the terms and conditions of play. [I Agree] [Back]",
 			output.ToString().Replace("\r", ""));
 		Do("answer Back");
+		Assert.Equal("main_menu", Scene);
+		Do("wait 0.5", "load termsandconditions", "key Escape");
 		Assert.Equal("main_menu", Scene);
 
 		Do("load termsandconditions", "wait 0.5", "answer I Agree");

@@ -291,12 +291,12 @@ public class ScreenTests : GameTest
 		Assert.InRange(scale.Min(), 0.944f, 0.951f);
 		Assert.InRange(scale.Max(), 1.049f, 1.056f);
 		Assert.Null(GameObject.Find("jackpot_label"));
-		Assert.Null(GameObject.Find("fun_label"));
+		Assert.NotNull(GameObject.Find("fun_label"));
 
 		Start("main_menu", true);
 		Player.Step();
 		Assert.NotNull(GameObject.Find("jackpot_label"));
-		Assert.NotNull(GameObject.Find("fun_label"));
+		Assert.Null(GameObject.Find("fun_label"));
 	}
 
 	[Fact]
