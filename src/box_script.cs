@@ -192,11 +192,9 @@ public class box_script : MonoBehaviour
     }
 
     public virtual void updateBoxValues() {
-        bool flag;
-        flag = true;
         // This guard is the same one used in select(). While a number has been generated, the
         // score is 0 and the first placement is done, the labels are left as they are.
-        if(((game_controller) cam.GetComponent(typeof(game_controller))).canGenerate == flag && ((game_controller) cam.GetComponent(typeof(game_controller))).score == 0 && ((game_controller) cam.GetComponent(typeof(game_controller))).initialPlaced == flag) return;
+        if(((game_controller) cam.GetComponent(typeof(game_controller))).canGenerate && ((game_controller) cam.GetComponent(typeof(game_controller))).score == 0 && ((game_controller) cam.GetComponent(typeof(game_controller))).initialPlaced) return;
         number_child = transform.Find("number").gameObject;
         value_child = transform.Find("value").gameObject;
         value_child_text = (UnityEngine.GUIText) value_child.GetComponent(typeof(UnityEngine.GUIText));
@@ -250,15 +248,13 @@ public class box_script : MonoBehaviour
     }
 
     public virtual void select() {
-        bool flag;
-        flag = true;
         // Quitting is skipped during a refresh even when the game is offline, because a refresh
         // calls select() on its own.
         if(!((game_controller) cam.GetComponent(typeof(game_controller))).game_online && !((game_controller) cam.GetComponent(typeof(game_controller))).refreshing) {
             Application.Quit();
         }
         else {
-            if(((game_controller) cam.GetComponent(typeof(game_controller))).canGenerate == flag && ((game_controller) cam.GetComponent(typeof(game_controller))).score == 0 && ((game_controller) cam.GetComponent(typeof(game_controller))).initialPlaced == flag) return;
+            if(((game_controller) cam.GetComponent(typeof(game_controller))).canGenerate && ((game_controller) cam.GetComponent(typeof(game_controller))).score == 0 && ((game_controller) cam.GetComponent(typeof(game_controller))).initialPlaced) return;
             // Tile 17 neither clears the other selections nor plays a sound, and the block below
             // treats it as the first placement.
             if(boxNum != 17) StartCoroutine(((boxContainerScript) boxContainer.GetComponent(typeof(boxContainerScript))).deSelectAll());
@@ -317,11 +313,9 @@ public class box_script : MonoBehaviour
     /// example, neighbours of 100 and 200 give 150, using integer division.
     /// </summary>
     public virtual void clearBox() {
-        bool flag;
-        flag = true;
         // deselecting is only raised outside a deselect-all, so a single clear can be told apart
         // from a bulk one.
-        if(((game_controller) cam.GetComponent(typeof(game_controller))).deselecting_all != flag) ((game_controller) cam.GetComponent(typeof(game_controller))).deselecting = true;
+        if(!((game_controller) cam.GetComponent(typeof(game_controller))).deselecting_all) ((game_controller) cam.GetComponent(typeof(game_controller))).deselecting = true;
         int prev;
         prev = default(int);
         int next;

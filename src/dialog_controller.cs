@@ -42,14 +42,13 @@ public class dialog_controller : MonoBehaviour
 	/// </summary>
 	public virtual void closeAllDialogs ()
 	{
-		bool isActive = true;
 		foreach (GameObject dia in GameObject.FindGameObjectsWithTag("dialog"))
 		{
 			if ((((dialog_controller)dia.GetComponent(typeof(dialog_controller))) == null))
 			{
 				continue;
 			}
-			if ((((dialog_controller)dia.GetComponent(typeof(dialog_controller))).active == isActive))
+			if ((((dialog_controller)dia.GetComponent(typeof(dialog_controller))).active))
 			{
 				Destroy(dia);
 			}

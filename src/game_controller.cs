@@ -614,13 +614,12 @@ public class game_controller : MonoBehaviour {
 	/// </summary>
 	public void generationTimer(){
 		
-		bool b = true;
 		if(gameIsOver==true)
 		{
 			return;
 		}
 		
-		if(generating==b && ((new_number)new_number_button.GetComponent(typeof(new_number))).isPressed==false ){
+		if(generating && ((new_number)new_number_button.GetComponent(typeof(new_number))).isPressed==false ){
 			new_number_timer = new_number_timer + 1;
 		}else{
 			new_number_timer = 0;
@@ -642,7 +641,6 @@ public class game_controller : MonoBehaviour {
 	/// </summary>
 	public void setCurrentNumber(object number, object initial){
 		
-		bool b = true;
 			
 			
 		if(Equals(number, 0) || number==null)
@@ -660,7 +658,7 @@ public class game_controller : MonoBehaviour {
 		
 		// The loss check runs before the number is shown, so a draw with no legal box goes
 		// straight to gameOver().
-		if(checkLose( ((int)(number)) )== b ){
+		if(checkLose( ((int)(number)) ) ){
 			
 			
 			this.StartCoroutine(this.gameOver());
@@ -997,7 +995,6 @@ public  virtual void fullVersionPromo(){
 	/// </summary>
 	public virtual bool checkLose(int nextNumber){
 
-		bool b = true;
 
     	 for (int i = 0; i < 33; i++) {
 
@@ -1039,7 +1036,7 @@ public  virtual void fullVersionPromo(){
 		 }
 
 		 
-    	  if (check == b || check2 == b) {
+    	  if (check || check2) {
 
 
     	  	
@@ -1334,7 +1331,6 @@ public void tryExit(){
 /// </summary>
 public void closeSettings(){
 
-		bool b = true;
 
 	    AudioController.GetComponent<audiocontroller>().playButtonClick();
 	    
@@ -1355,7 +1351,7 @@ public void closeSettings(){
 				continue;
 			}
 			
-			if( ((dialog_controller) dialogs[ii].GetComponent(typeof(dialog_controller))).active==b)
+			if( ((dialog_controller) dialogs[ii].GetComponent(typeof(dialog_controller))).active)
 				Destroy(dialogs[ii]);
 
 		}
@@ -1947,7 +1943,6 @@ public void centerZoom(int theBox){
 		/// </summary>
 		public virtual void refresh(){
 			
-			bool b = true;
 
 			refreshing = true;
 			
@@ -1960,7 +1955,7 @@ public void centerZoom(int theBox){
 			
 			
 			// Highlighting stays off until the first number has been placed (firstBox).
-			if(highlighting_enabled == false || firstBox == b){
+			if(highlighting_enabled == false || firstBox){
 				
 				StartCoroutine (deHighlight ());
 				
@@ -2019,15 +2014,14 @@ public void centerZoom(int theBox){
 		/// </summary>
 		public virtual IEnumerator highlight (){
 			
-			bool b = true;
 
 			
-			if(this.is_highlighted==b){
+			if(this.is_highlighted){
 				yield break;
 			}
 			
 			
-			if(this.prefillInitial==b){
+			if(this.prefillInitial){
 				
 				yield break;
 			}
@@ -2073,7 +2067,7 @@ public void centerZoom(int theBox){
 
 						// No green boxes while a new draw is allowed, because nothing is pending
 						// to place.
-						if(highlighting_enabled==false || registered==false || canGenerate == b){
+						if(highlighting_enabled==false || registered==false || canGenerate){
 							
 							yield break;
 						}

@@ -9,10 +9,10 @@ public class game_over : MonoBehaviour
     public Text topLabel;
     public Text score;
     public int highscore;
-    public virtual void Start() { bool m = true;
+    public virtual void Start() {
         // The key-exists test plus the zero test means a missing high_score key also enters this
         // branch, reading 0 as the stored high score.
-        if (PlayerPrefs.HasKey("high_score") == m || (PlayerPrefs.GetInt("high_score") == 0)) { highscore = PlayerPrefs.GetInt("high_score");
+        if (PlayerPrefs.HasKey("high_score") == true || (PlayerPrefs.GetInt("high_score") == 0)) { highscore = PlayerPrefs.GetInt("high_score");
             if (PlayerPrefs.GetInt("score") > highscore) { topLabel.text = "NEW HIGH SCORE!";
                 PlayerPrefs.SetInt("high_score",PlayerPrefs.GetInt("score")); 
                 string timestamp = System.DateTime.Now.ToString();

@@ -49,7 +49,6 @@ public class menu : MonoBehaviour
 	/// </summary>
 	public virtual  void Start (  )
 	{
-		bool trueval = true;
 		PlayerPrefs.DeleteKey("last_exit");
 		StartCoroutine( checkInternet () ) ;
 		InvokeRepeating("checkInternet",0,10f);
@@ -57,7 +56,7 @@ public class menu : MonoBehaviour
 		// any of them is sent.
 		PlayerPrefs.SetString("server",server);
 		PlayerPrefs.SetString("FB_Share_URL",fb_share_url);
-		if (play_for_fun == trueval)
+		if (play_for_fun == true)
 		{
 			playForFun();
 			// Fun-only builds mark the player as welcomed, so the welcome box below is destroyed
@@ -137,10 +136,9 @@ public class menu : MonoBehaviour
 	/// </summary>
 	public virtual  void connectTimer (  )
 	{
-		bool trueval = true;
 		Debug.Log("Connection Timer Running with Location Complete as "+locationComplete);
-		if (((connecting == trueval) 
-					&& (locationComplete == trueval)))
+		if (((connecting == true) 
+					&& (locationComplete == true)))
 		{
 			connection_timer++;
 			Debug.Log("Connection Timer Running "+connection_timer);
@@ -215,8 +213,6 @@ public class menu : MonoBehaviour
 	/// </summary>
 	public virtual  IEnumerator showMenuElements (  )
 	{
-		 bool trueval;
-		trueval = true;
 		// Clearing connecting makes the next connectTimer tick reset the counter.
 		connecting = false;
 		// An already visible slow-connection banner stays up 3 more seconds before it is hidden.
@@ -225,7 +221,7 @@ public class menu : MonoBehaviour
 			yield return new WaitForSeconds( 3 );
 			slow_connection.SetActive(false);
 		}
-		if (((PlayerPrefs.HasKey("user_key") == trueval) 
+		if (((PlayerPrefs.HasKey("user_key") == true) 
 					&& (PlayerPrefs.HasKey("resume_game_id") != true)))
 		{
 			 Text gtext = (Text)greeting.GetComponent( typeof(Text) );
@@ -234,7 +230,7 @@ public class menu : MonoBehaviour
 		}
 		else
 		{
-			if (((PlayerPrefs.HasKey("user_key") != trueval) 
+			if (((PlayerPrefs.HasKey("user_key") != true) 
 						&& (PlayerPrefs.HasKey("resume_game_id") != true)))
 			{
 				signed_out.SetActive(true);
@@ -243,21 +239,21 @@ public class menu : MonoBehaviour
 		 float speed;
 		speed = 2f;
 		top_players.SetActive(true);
-		if (play_for_fun != trueval)
+		if (play_for_fun != true)
 		{
 			jackpot_bg.SetActive(true);
 		}
-		if (((PlayerPrefs.HasKey("user_key") == trueval) 
-					&& (PlayerPrefs.HasKey("resume_game_id") == trueval)))
+		if (((PlayerPrefs.HasKey("user_key") == true) 
+					&& (PlayerPrefs.HasKey("resume_game_id") == true)))
 		{
 			hideTopScore();
 		}
-		if (((PlayerPrefs.HasKey("user_key") == trueval) 
-					&& (PlayerPrefs.HasKey("resume_game_id") != trueval)))
+		if (((PlayerPrefs.HasKey("user_key") == true) 
+					&& (PlayerPrefs.HasKey("resume_game_id") != true)))
 		{
 			start_game.SetActive(true);
 		}
-		if (play_for_fun == trueval)
+		if (play_for_fun == true)
 		{
 			upgrade_canvas.SetActive(true);
 		}
