@@ -108,7 +108,7 @@ public class box_script : MonoBehaviour
         // set positions then name and set the initial suggestion
         positionBoxValues();
         // The name comes out as "box_7" for tile 7.
-        gameObject.name = RuntimeServices.op_Addition("box_", boxNum.ToString());
+        gameObject.name = "box_" + boxNum.ToString();
         // With val 0, tiles 2 to 32 get an evenly spaced guess, while tile 1 and tile 33 get fixed
         // ends.
         setSuggestion("auto", 0);

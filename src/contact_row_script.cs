@@ -29,7 +29,7 @@ public class contact_row_script : MonoBehaviour
         // example, 30 characters give 22 plus "...".
         if(contact[1].Length > 22) {
             int difference; difference = contact[1].Length - 22;
-            text.text = RuntimeServices.op_Addition(contact[1].Substring(0, contact[1].Length - difference), "...");
+            text.text = contact[1].Substring(0, contact[1].Length - difference) + "...";
         }
         else
             text.text = contact[1];

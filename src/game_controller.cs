@@ -339,7 +339,7 @@ public class game_controller : MonoBehaviour {
 			// game_data is a colon-separated string. Field 1 is the first number and field 2 is
 			// the box it goes in, for example "x:480:17" puts 480 in box 17. A string with fewer
 			// than three fields throws here.
-			key = PlayerPrefs.GetString("game_data").Split(":"[0]);
+			key = PlayerPrefs.GetString("game_data").Split(':');
 
 			initialNumber = Convert.ToInt32(key[1]);
 			int initialBox = Convert.ToInt32(key[2]);
@@ -798,7 +798,7 @@ public class game_controller : MonoBehaviour {
 				PlayerPrefs.SetInt("high_score",PlayerPrefs.GetInt("score"));
 				
 				string date = System.DateTime.Now.ToString();
-				string[] words  = date.Split(" "[0]);
+				string[] words  = date.Split(' ');
 				date = words[0].Replace("/",".");
 				
 				PlayerPrefs.SetString("high_score_date",date);

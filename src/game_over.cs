@@ -19,7 +19,7 @@ public class game_over : MonoBehaviour
                 string[] tm = null;
                 // Keeps only the date part before the first space of the current-culture DateTime
                 // string, then swaps slashes for dots.
-                tm = timestamp.Split(" "[0]);
+                tm = timestamp.Split(' ');
                 timestamp = tm[0].Replace("/", ".");
                 PlayerPrefs.SetString("high_score_date", timestamp);
             }

@@ -169,7 +169,7 @@ public class game_over_buttons : MonoBehaviour
             } else {
                 try {
                     string[] gameData = null;
-                    char[] sep = new char[] { ":"[0] };
+                    char[] sep = new char[] { ':' };
                     // The game id is the text before the first colon; the whole reply is kept as
                     // game_data for the game scene.
                     gameData = download.text.Split(sep);

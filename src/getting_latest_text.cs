@@ -48,32 +48,18 @@ public class getting_latest_text : MonoBehaviour
 		{
 			text = "..";
 		}
-		object obj = null;
+		string message = null;
 		// The mere presence of the play_for_fun key picks the message, whatever value it holds.
 		if (!PlayerPrefs.HasKey("play_for_fun"))
 		{
-			obj = RuntimeServices.op_Addition("Fetching Latest Jackpot\n", text);
+			message = "Fetching Latest Jackpot\n" + text;
 		}
 		else
 		{
-			obj = RuntimeServices.op_Addition("Communicating with Server\n", text);
+			message = "Communicating with Server\n" + text;
 		}
-		Text obj2 = starting;
-		object obj3 = obj;
-		// Concatenation comes back as object, so it is coerced to string before assignment to both
-		// labels.
-		if (!(obj is string))
-		{
-			obj3 = RuntimeServices.Coerce(obj3, typeof(string));
-		}
-		obj2.text = (string)obj3;
-		Text obj4 = starting_outline;
-		object obj5 = obj;
-		if (!(obj is string))
-		{
-			obj5 = RuntimeServices.Coerce(obj5, typeof(string));
-		}
-		obj4.text = (string)obj5;
+		starting.text = message;
+		starting_outline.text = message;
 		round++;
 	}
 

@@ -390,7 +390,7 @@ public class menu : MonoBehaviour
 			 json score;
 			score = scores.getObject(i);
 			((Text)GameObject.Find("top_player_"+(i+1)).GetComponent( typeof(Text) )).text = (i+1) + ". " + score.getString("username");
-			((Text)GameObject.Find("top_player_" + (i+1) + "_score".ToString()).GetComponent( typeof(Text) )).text = score.getString("score");
+			((Text)GameObject.Find("top_player_" + (i+1) + "_score").GetComponent( typeof(Text) )).text = score.getString("score");
 		}
 		topscoreRetrieved = true;
 	}
@@ -526,7 +526,7 @@ public class menu : MonoBehaviour
 		if (score_int < 10)
 		{
 			scoreSplit = new char[2];
-			scoreSplit[0] = "0"[0];
+			scoreSplit[0] = '0';
 			scoreSplit[1] = scoreText[0];
 		}
 		else

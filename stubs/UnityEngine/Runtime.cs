@@ -1,4 +1,4 @@
-// Stand-in for the Boo runtime's RuntimeServices (late-bound +, conversion and ==) and for the
+// Stand-in for the Boo runtime's RuntimeServices (late-bound ==) and for the
 // UnityScript runtime's Array and UnityRuntimeServices, which the scripts converted from UnityScript call.
 using System;
 using System.Collections;
@@ -18,19 +18,6 @@ namespace Boo.Lang.Runtime
 {
     public static class RuntimeServices
     {
-        // The scripts add strings only: concatenation, typed string so the result can be assigned directly.
-        public static string op_Addition(object lhs, object rhs) =>
-            Convert.ToString(lhs, CultureInfo.InvariantCulture) + Convert.ToString(rhs, CultureInfo.InvariantCulture);
-
-        public static object Coerce(object value, Type toType)
-        {
-            if (value == null || toType.IsInstanceOfType(value))
-                return value;
-            if (toType == typeof(string))
-                return Convert.ToString(value, CultureInfo.InvariantCulture);
-            return Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
-        }
-
         // Null-safe ==; numbers of different boxed types compare by value.
         public static bool EqualityOperator(object lhs, object rhs)
         {
