@@ -38,6 +38,6 @@ public class arrow_script : MonoBehaviour
 	public virtual void Main()
 	{
 		// Only runs when Main is called; otherwise cam comes from the Inspector.
-		cam = (Camera)(GameObject.Find("Main Camera").GetComponent<Camera>());
+		cam = GameObject.Find("Main Camera").GetComponent<Camera>();
 	}
 }

@@ -25,18 +25,18 @@ public class big_view_box : MonoBehaviour
 	/// </summary>
 	public virtual void setValueActive()
 	{
-		((Transform)transform.Find("value")).gameObject.SetActive(true);
+		transform.Find("value").gameObject.SetActive(true);
 	}
 
 	public virtual void Main()
 	{
-		cam = (Camera)(GameObject.Find("Main Camera").GetComponent<Camera>());
+		cam = GameObject.Find("Main Camera").GetComponent<Camera>();
 		game_controller component = (game_controller)(cam.GetComponent(typeof(game_controller)));
 		// With suggestions disabled the value child is hidden, and setValueActive can later reveal
 		// it.
 		if (!component.suggestions_enabled)
 		{
-			((Transform)transform.Find("value")).gameObject.SetActive(false);
+			transform.Find("value").gameObject.SetActive(false);
 		}
 	}
 }

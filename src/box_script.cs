@@ -94,17 +94,17 @@ public class box_script : MonoBehaviour
         }
         // find child objects by name
         value_child_text = (UnityEngine.GUIText) value_child.GetComponent(typeof(UnityEngine.GUIText));
-        value_child_text.GetComponent<UnityEngine.GUIText>().text = string.Empty;
+        value_child_text.text = string.Empty;
         value_child_text.fontSize = 70;
         number_child_text = (UnityEngine.GUIText) number_child.GetComponent(typeof(UnityEngine.GUIText));
-        number_child_text.GetComponent<UnityEngine.GUIText>().fontSize = 35;
-        number_child_text.GetComponent<UnityEngine.GUIText>().text = boxNum.ToString();
+        number_child_text.fontSize = 35;
+        number_child_text.text = boxNum.ToString();
         value_child_outline_text = (UnityEngine.GUIText) value_child_outline.GetComponent(typeof(UnityEngine.GUIText));
         number_child_outline_text = (UnityEngine.GUIText) number_child_outline.GetComponent(typeof(UnityEngine.GUIText));
-        number_child_outline_text.GetComponent<UnityEngine.GUIText>().text = boxNum.ToString();
+        number_child_outline_text.text = boxNum.ToString();
         suggestion_child_text = (UnityEngine.GUIText) suggestion_child.GetComponent(typeof(UnityEngine.GUIText));
-        suggestion_child_text.GetComponent<UnityEngine.GUIText>().text = string.Empty;
-        suggestion_child_text.GetComponent<UnityEngine.GUIText>().fontSize = 60;
+        suggestion_child_text.text = string.Empty;
+        suggestion_child_text.fontSize = 60;
         // set positions then name and set the initial suggestion
         positionBoxValues();
         // The name comes out as "box_7" for tile 7.
@@ -112,8 +112,8 @@ public class box_script : MonoBehaviour
         // With val 0, tiles 2 to 32 get an evenly spaced guess, while tile 1 and tile 33 get fixed
         // ends.
         setSuggestion("auto", 0);
-        ((game_controller) cam.GetComponent(typeof(game_controller))).boxRegistry[boxNum] = (object) 1;
-        ((game_controller) cam.GetComponent(typeof(game_controller))).boxRegistry[0] = (object) 1;
+        ((game_controller) cam.GetComponent(typeof(game_controller))).boxRegistry[boxNum] = 1;
+        ((game_controller) cam.GetComponent(typeof(game_controller))).boxRegistry[0] = 1;
     }
 
     /// <summary>
@@ -171,7 +171,6 @@ public class box_script : MonoBehaviour
                     index = getIndex(numArray, newVal);
                     if(index > -1) {
                         GameObject otherBox;
-                        otherBox = (GameObject) null;
                         otherBox = ((game_controller) cam.GetComponent(typeof(game_controller))).box[index];
                         box_script otherScript;
                         otherScript = (box_script) otherBox.GetComponent(typeof(box_script));
@@ -198,9 +197,9 @@ public class box_script : MonoBehaviour
         number_child = transform.Find("number").gameObject;
         value_child = transform.Find("value").gameObject;
         value_child_text = (UnityEngine.GUIText) value_child.GetComponent(typeof(UnityEngine.GUIText));
-        value_child_text.GetComponent<UnityEngine.GUIText>().text = boxVal.ToString();
+        value_child_text.text = boxVal.ToString();
         number_child_text = (UnityEngine.GUIText) number_child.GetComponent(typeof(UnityEngine.GUIText));
-        number_child_text.GetComponent<UnityEngine.GUIText>().text = boxNum.ToString();
+        number_child_text.text = boxNum.ToString();
     }
 
     /// <summary>
@@ -232,19 +231,19 @@ public class box_script : MonoBehaviour
             else if(val != 0) boxSuggestion = val;
             else boxSuggestion = (int) Mathf.Ceil((boxNum - 1) * 30.30303f);
             suggestion_child_text = (UnityEngine.GUIText) suggestion_child.GetComponent(typeof(UnityEngine.GUIText));
-            suggestion_child_text.GetComponent<UnityEngine.GUIText>().text = boxSuggestion.ToString();
+            suggestion_child_text.text = boxSuggestion.ToString();
         }
         if(type == "manual") {
             boxSuggestion = val;
             suggestion_child_text = (UnityEngine.GUIText) suggestion_child.GetComponent(typeof(UnityEngine.GUIText));
-            suggestion_child_text.GetComponent<UnityEngine.GUIText>().text = val.ToString();
+            suggestion_child_text.text = val.ToString();
         }
     }
 
     public virtual void updateSuggestion(int suggestion) {
         boxSuggestion = suggestion;
         suggestion_child_text = (UnityEngine.GUIText) suggestion_child.GetComponent(typeof(UnityEngine.GUIText));
-        suggestion_child_text.GetComponent<UnityEngine.GUIText>().text = suggestion.ToString();
+        suggestion_child_text.text = suggestion.ToString();
     }
 
     public virtual void select() {
@@ -289,7 +288,7 @@ public class box_script : MonoBehaviour
             }
             ((game_controller) cam.GetComponent(typeof(game_controller))).setSuggestions(1, 0);
             ((game_controller) cam.GetComponent(typeof(game_controller))).initialPlaced = true;
-            if(!((game_controller) cam.GetComponent(typeof(game_controller))).refreshing && boxNum != 17) ((game_controller) cam.GetComponent(typeof(game_controller))).centerZoom(Convert.ToInt32(boxNum));
+            if(!((game_controller) cam.GetComponent(typeof(game_controller))).refreshing && boxNum != 17) ((game_controller) cam.GetComponent(typeof(game_controller))).centerZoom(boxNum);
         }
     }
 
@@ -297,7 +296,7 @@ public class box_script : MonoBehaviour
         // For an empty tile the outline colours keep their RGB but drop alpha to 0, which hides
         // them without clearing the text.
         if(boxVal != 0) {
-            value_child_outline_text.GetComponent<UnityEngine.GUIText>().text = boxVal.ToString();
+            value_child_outline_text.text = boxVal.ToString();
             value_child_outline_text.color = new Color32(213, 81, 0, 255);
             number_child_outline_text.color = new Color32(254, 223, 0, 255);
             value_child_outline_text.fontSize = 75;
@@ -461,7 +460,7 @@ public class box_script : MonoBehaviour
         suggestion_child = transform.Find("suggestion").gameObject;
         value_child = transform.Find("value").gameObject;
         number_child = transform.Find("number").gameObject;
-        AudioController = (GameObject) GameObject.Find("AudioController");
+        AudioController = GameObject.Find("AudioController");
         value_child_outline = transform.Find("value_outline").gameObject;
         number_child_outline = transform.Find("number_outline").gameObject;
         cam = GameObject.Find("Game Camera").GetComponent<Camera>();

@@ -30,7 +30,7 @@ public class buttonclick : MonoBehaviour
 	/// </summary>
 	public virtual void clickPlay()
 	{
-		audiocontroller component = (audiocontroller)(GameObject.Find("AudioController").GetComponent<audiocontroller>());
+		audiocontroller component = GameObject.Find("AudioController").GetComponent<audiocontroller>();
 		component.playButtonClick();
 	}
 

@@ -46,7 +46,7 @@ public class contact_row_script : MonoBehaviour
         if(!select_all.toggling) {
             Debug.LogWarning("Play Sound");
             GameObject.Find("AudioController").GetComponent<audiocontroller>().playButtonClick();
-            changeTag((String) null);
+            changeTag(null);
         }
     }
 

@@ -44,7 +44,7 @@ public class create_account : MonoBehaviour
 	{
 		// Every error builds a new dialog instance; activateDialog below destroys any dialog
 		// already marked active, so errors do not stack.
-		newDialog = (GameObject)Instantiate(dialog, new Vector2(0,0), Quaternion.identity);
+		newDialog = Instantiate(dialog, new Vector2(0,0), Quaternion.identity);
 		dialog_controller dialogController = ((dialog_controller)newDialog.GetComponent(typeof(dialog_controller)));
 		dialogController.setContext("Error", err, "Help", "OK");
 		Button button2Script = ((Button)dialogController.button_2.GetComponent(typeof(Button)));

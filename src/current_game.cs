@@ -56,8 +56,8 @@ public class current_game : MonoBehaviour
 		PlayerPrefs.DeleteKey("resume");
 		PlayerPrefs.DeleteKey("resume_game_id");
 		PlayerPrefs.DeleteKey("resume_game_data");
-		((menu)((menu)cam.GetComponent(typeof(menu)))).current_game.SetActive(false);
-		((menu)((menu)cam.GetComponent(typeof(menu)))).signed_in.SetActive(true);
+		((menu)cam.GetComponent(typeof(menu))).current_game.SetActive(false);
+		((menu)cam.GetComponent(typeof(menu))).signed_in.SetActive(true);
 		GameObject.Find("Main Camera").BroadcastMessage("getHighScore");
 		GameObject.Find("Main Camera").BroadcastMessage("showMenuElements");
 	}

@@ -40,7 +40,7 @@ public class exit_button : MonoBehaviour
 		// The dialog is created before the checks below; the early return destroys it, and the
 		// unmatched scene paths leave it alive, never activated.
 		if (PlayerPrefs.HasKey("in_game_settings") && game_scene != null && game_scene.activeSelf == true)PlayerPrefs.DeleteKey("in_game_settings");
-		GameObject newDialog = (GameObject)Instantiate(dialog, new Vector2(0,0), Quaternion.identity);
+		GameObject newDialog = Instantiate(dialog, new Vector2(0,0), Quaternion.identity);
 		dialog_controller dialogController = ((dialog_controller)newDialog.GetComponent(typeof(dialog_controller)));
 		string txt = "Are you sure you want to exit the app?";
 		Button button2Script = ((Button)dialogController.button_2.GetComponent(typeof(Button)));

@@ -8,7 +8,7 @@ public class facebook_done : MonoBehaviour
 	{
 		// The camera object must carry a facebook_delegate, or GetComponent returns null and this
 		// throws.
-		StartCoroutine((cam.GetComponent<facebook_delegate>() as facebook_delegate).facebookSignup());
+		StartCoroutine(cam.GetComponent<facebook_delegate>().facebookSignup());
 	}
 
 } //end class

@@ -1204,7 +1204,7 @@ public void initialSuggestions(){
 		startNum = Convert.ToInt32(this.numberArray[17]);
 
 		
-		difference = (float) ((float)startNum/(float)(stopper-1) );
+		difference = (float)startNum/(stopper-1);
 
 
 		box_script boxScript =null;
@@ -1252,7 +1252,7 @@ public void initialSuggestions(){
 		
 		// The division is integer division before the rounding, so (1000-480)/16 gives 32, not
 		// 32.5.
-		difference = (float)Mathf.Round( (float)((1000-startNum)/16 )  );
+		difference = Mathf.Round( (1000-startNum)/16 );
 		total = startNum+difference;
 		
 		
@@ -1580,9 +1580,9 @@ public void centerZoom(int theBox){
 			{				
 				bigTileRender = (SpriteRenderer)boxBefore.transform.Find("big_tile").gameObject.GetComponent(typeof(SpriteRenderer));
 
-				if(((GameObject) boxBefore).name == "LeftNumberContainer")
+				if(boxBefore.name == "LeftNumberContainer")
 					bigTileRender.color = new Color32(255, 255, 255, 255);
-				else if (((GameObject) boxBefore).name == "RightNumberContainer")
+				else if (boxBefore.name == "RightNumberContainer")
 					bigTileRender.color = new Color32(255, 255, 255, 255);
 				else
 					bigTileRender.color = new Color32(255, 255, 255, 255);
@@ -1648,9 +1648,9 @@ public void centerZoom(int theBox){
 				if(theBox!=33)
 				{				
 					bigTileRender = (SpriteRenderer)boxAfter.transform.Find("big_tile").gameObject.GetComponent(typeof(SpriteRenderer));
-					if(((GameObject) boxAfter).name == "LeftNumberContainer")
+					if(boxAfter.name == "LeftNumberContainer")
 						bigTileRender.color = new Color32(255, 255, 255, 255);
-					else if (((GameObject) boxAfter).name == "RightNumberContainer")
+					else if (boxAfter.name == "RightNumberContainer")
 						bigTileRender.color = new Color32(255, 255, 255, 255);
 					else
 						bigTileRender.color = new Color32(255, 255, 255, 255);					
@@ -2142,7 +2142,6 @@ public void centerZoom(int theBox){
 							continue;
 						
 					
-						int ii = System.Convert.ToInt32(this.numberArray[i]);
 						
 						      
 				    	dhBoxScript.highlight_green.color = new Color32(255, 255, 255, 0);

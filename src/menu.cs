@@ -594,7 +594,7 @@ public class menu : MonoBehaviour
 	/// </summary>
 	public virtual  void enableLocation (  )
 	{
-		newDialog = (GameObject)Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
+		newDialog = Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
 		 dialog_controller dialogC;
 		dialogC = (dialog_controller)newDialog.GetComponent( typeof(dialog_controller) );
 		dialogC.setContext("Enable Location Services","Turn on your location services and try again or just\n play for fun.","Retry","Play for Fun");
@@ -617,7 +617,7 @@ public class menu : MonoBehaviour
 	}
 	public virtual  void testDialog (  System.Object point  )
 	{
-		newDialog = (GameObject)Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
+		newDialog = Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
 		 dialog_controller dialogC;
 		dialogC = (dialog_controller)newDialog.GetComponent( typeof(dialog_controller) );
 		dialogC.setContext("Location",point,"Check State","Skip");
@@ -625,7 +625,7 @@ public class menu : MonoBehaviour
 		button2 = (Button)dialogC.button_2.GetComponent( typeof(Button) );
 		button2.onClick.AddListener(() => {
 			GameObject.Find("AudioController").GetComponent<audiocontroller>().playButtonClick();
-			updateJackpot(((object)("Playing for Fun!")));
+			updateJackpot("Playing for Fun!");
 			Destroy(newDialog);
 		}
 		);
@@ -640,7 +640,7 @@ public class menu : MonoBehaviour
 	}
 	public virtual  void noLocation (  )
 	{
-		newDialog = (GameObject)Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
+		newDialog = Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
 		 dialog_controller dialogC;
 		dialogC = (dialog_controller)newDialog.GetComponent( typeof(dialog_controller) );
 		dialogC.setContext("Location Check","Unable to determine location. \nPlease verify that location services are enabled.","Retry","Play for Fun");
@@ -739,7 +739,7 @@ public class menu : MonoBehaviour
 	{
 		 json status;
 		status = json.fromString((string)resptext);
-		newDialog = (GameObject)Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
+		newDialog = Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
 		 dialog_controller dialogC;
 		dialogC = (dialog_controller)newDialog.GetComponent( typeof(dialog_controller) );
 		dialogC.setContext("Sorry",("This game may not be legal in " + status.getString("state")) + ", but you can\n still play for fun!","Quit","Play For Fun");
@@ -762,7 +762,7 @@ public class menu : MonoBehaviour
 	}
 	public virtual  void locationPrompt (  )
 	{
-		newDialog = (GameObject)Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
+		newDialog = Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
 		 dialog_controller dialogC;
 		dialogC = (dialog_controller)newDialog.GetComponent( typeof(dialog_controller) );
 		dialogC.setContext("Location Check","Location services must be on to\n confirm that the game is legal \nin your location","Continue","Continue");
@@ -782,7 +782,7 @@ public class menu : MonoBehaviour
 	/// </summary>
 	public virtual  IEnumerator locationPrompt2 (  )
 	{
-		newDialog = (GameObject)Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
+		newDialog = Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
 		 dialog_controller dialogC;
 		dialogC = (dialog_controller)newDialog.GetComponent( typeof(dialog_controller) );
 		dialogC.setContext("Checking Location...","The app may close if there is a problem accessing your gps.","Please Wait..","Continue");
@@ -804,7 +804,7 @@ public class menu : MonoBehaviour
 		Destroy(GameObject.Find("welcome"));
 		Destroy(GameObject.Find("Signed_in"));
 		Destroy(GameObject.Find("Signed_Out"));
-		newDialog = (GameObject)Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
+		newDialog = Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
 		 dialog_controller dialogC;
 		dialogC = (dialog_controller)newDialog.GetComponent( typeof(dialog_controller) );
 		dialogC.setContext(title,message,"OK","OK");
@@ -822,7 +822,7 @@ public class menu : MonoBehaviour
 		Destroy(GameObject.Find("welcome"));
 		Destroy(GameObject.Find("Signed_in"));
 		Destroy(GameObject.Find("Signed_Out"));
-		newDialog = (GameObject)Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
+		newDialog = Instantiate( dialog, new Vector2( 0, 0 ), Quaternion.identity );
 		 dialog_controller dialogC;
 		dialogC = (dialog_controller)newDialog.GetComponent( typeof(dialog_controller) );
 		dialogC.setContext(title,message,"Exit","Exit");
@@ -856,13 +856,13 @@ public class menu : MonoBehaviour
 			yield return download;
 			if (!(string.IsNullOrEmpty(download.error)))
 			{
-				updateJackpot(((object)(PlayerPrefs.GetString("jackpot"))));
+				updateJackpot(PlayerPrefs.GetString("jackpot"));
 				 yield break ;
 			}
 			// An empty reply means no bonus, and the stored jackpot is shown as-is.
 			if (download.text == string.Empty)
 			{
-				updateJackpot(((object)(PlayerPrefs.GetString("jackpot"))));
+				updateJackpot(PlayerPrefs.GetString("jackpot"));
 				 yield break ;
 			}
 			// "x" clears every stored preference. Unlike getHighScore, this path does not reload

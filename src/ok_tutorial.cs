@@ -23,7 +23,7 @@ public class ok_tutorial : MonoBehaviour
 	/// </summary>
 	public virtual void finishTutorial()
 	{
-		audiocontroller component = (audiocontroller)(GameObject.Find("AudioController").GetComponent<audiocontroller>());
+		audiocontroller component = GameObject.Find("AudioController").GetComponent<audiocontroller>();
 		component.playButtonClick();
 	}
 

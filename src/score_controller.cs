@@ -49,8 +49,8 @@ public class score_controller : MonoBehaviour
 	{
 		// Looks up children named "outline" and "score", not the score and outline fields; missing
 		// children make Find return null.
-		Destroy(((Transform)transform.Find("outline")).gameObject);
-		Destroy(((Transform)transform.Find("score")).gameObject);
+		Destroy(transform.Find("outline").gameObject);
+		Destroy(transform.Find("score").gameObject);
 	}
 
 	/// <summary>

@@ -119,7 +119,7 @@ public class settings : MonoBehaviour
     /// </summary>
     public virtual bool toBool(string val)
 {
-    return val.ToLower() == "true" ? true : false;
+    return val.ToLower() == "true";
 }
 
     public virtual void  Main()

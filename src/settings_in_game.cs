@@ -37,7 +37,7 @@ public class settings_in_game : MonoBehaviour
 
     public virtual bool toBool(string boolString)
 {
-    return boolString.ToLower() == "true" ? true : false;
+    return boolString.ToLower() == "true";
 }
 
     public virtual void  Update()
