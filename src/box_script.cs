@@ -327,7 +327,7 @@ public class box_script : MonoBehaviour
         else next = ((box_script) ((game_controller) cam.GetComponent(typeof(game_controller))).box[boxNum + 1].GetComponent(typeof(box_script))).boxSuggestion;
         ((game_controller) cam.GetComponent(typeof(game_controller))).centerRelease(boxNum);
         int newVal;
-        if(boxNum == 33) newVal = 1000;
+        if(boxNum == 33) newVal = maxval;
         else if(boxNum == 1) newVal = 1;
         else newVal = (prev + next) / 2;
         updateSuggestion(newVal);

@@ -1252,7 +1252,7 @@ public void initialSuggestions(){
 		
 		// The division is integer division before the rounding, so (1000-480)/16 gives 32, not
 		// 32.5.
-		difference = Mathf.Round( (1000-startNum)/16 );
+		difference = Mathf.Round( (maxval-startNum)/16 );
 		total = startNum+difference;
 		
 		
