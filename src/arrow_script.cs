@@ -31,8 +31,8 @@ public class arrow_script : MonoBehaviour
 	/// </summary>
 	public virtual void OnMouseDown()
 	{
-		game_controller component = (game_controller)(cam.GetComponent(typeof(game_controller)));
-		component.ChangeBigView(direction);
+		game_controller controller = (game_controller)(cam.GetComponent(typeof(game_controller)));
+		controller.ChangeBigView(direction);
 	}
 
 	public virtual void Main()

@@ -16,10 +16,10 @@ public class audio_check : MonoBehaviour
 
 	public virtual void Start()
 	{
-		string a = PlayerPrefs.GetString("sound");
+		string sound = PlayerPrefs.GetString("sound");
 		// Only the exact string "False" mutes; a missing key, an empty string or any other value
 		// leaves sound on.
-		if (a != "False")
+		if (sound != "False")
 		{
 			AudioListener.volume = 1f;
 		}

@@ -31,10 +31,10 @@ public class big_view_box : MonoBehaviour
 	public virtual void Main()
 	{
 		cam = GameObject.Find("Main Camera").GetComponent<Camera>();
-		game_controller component = (game_controller)(cam.GetComponent(typeof(game_controller)));
+		game_controller controller = (game_controller)(cam.GetComponent(typeof(game_controller)));
 		// With suggestions disabled the value child is hidden, and setValueActive can later reveal
 		// it.
-		if (!component.suggestions_enabled)
+		if (!controller.suggestions_enabled)
 		{
 			transform.Find("value").gameObject.SetActive(false);
 		}

@@ -30,8 +30,8 @@ public class buttonclick : MonoBehaviour
 	/// </summary>
 	public virtual void clickPlay()
 	{
-		audiocontroller component = GameObject.Find("AudioController").GetComponent<audiocontroller>();
-		component.playButtonClick();
+		audiocontroller audio = GameObject.Find("AudioController").GetComponent<audiocontroller>();
+		audio.playButtonClick();
 	}
 
 	public virtual void Main()

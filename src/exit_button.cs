@@ -48,9 +48,9 @@ public class exit_button : MonoBehaviour
 		{
 			// Both stamps are yyyyMMddHHmmss numbers, so the gap is a real number of seconds only
 			// inside one minute; 12:00:59 to 12:01:00 gives 41.
-			int TimeSpan = (int)(Convert.ToInt64(DateTime.Now.ToString("yyyyMMddHHmmss")) - Convert.ToInt64(PlayerPrefs.GetString("last_exit")));
+			int sinceLastExit = (int)(Convert.ToInt64(DateTime.Now.ToString("yyyyMMddHHmmss")) - Convert.ToInt64(PlayerPrefs.GetString("last_exit")));
 			// Ignores repeat presses within three stamp units of the last one.
-			if (TimeSpan < 3) { Destroy(newDialog); return; }
+			if (sinceLastExit < 3) { Destroy(newDialog); return; }
 		}
 		PlayerPrefs.SetString("last_exit", DateTime.Now.ToString("yyyyMMddHHmmss"));
 		// When settings was opened from inside a game, the game view is brought back in place of

@@ -334,15 +334,15 @@ public class game_controller : MonoBehaviour {
 
 			this.registered = true;
 
-			string[] key = null;
+			string[] fields = null;
 
 			// game_data is a colon-separated string. Field 1 is the first number and field 2 is
 			// the box it goes in, for example "x:480:17" puts 480 in box 17. A string with fewer
 			// than three fields throws here.
-			key = PlayerPrefs.GetString("game_data").Split(':');
+			fields = PlayerPrefs.GetString("game_data").Split(':');
 
-			initialNumber = Convert.ToInt32(key[1]);
-			int initialBox = Convert.ToInt32(key[2]);
+			initialNumber = Convert.ToInt32(fields[1]);
+			int initialBox = Convert.ToInt32(fields[2]);
 
 			numberArray[initialBox] = initialNumber;
 
@@ -1226,8 +1226,8 @@ public void initialSuggestions(){
 
 			if(GameObject.Find(suggestionVariable) != null)
 			{
-				var boxScript2 = GameObject.Find(suggestionVariable);
-				boxScript =  (box_script) boxScript2.GetComponent(typeof(box_script));
+				var boxObject = GameObject.Find(suggestionVariable);
+				boxScript =  (box_script) boxObject.GetComponent(typeof(box_script));
 				
 
 					total = total + difference			;
@@ -1263,8 +1263,8 @@ public void initialSuggestions(){
 			
 			if(GameObject.Find(suggestionVariable) != null)
 			{
-				var boxScript2 = GameObject.Find(suggestionVariable);
-				boxScript =  (box_script)  boxScript2.GetComponent(typeof(box_script));
+				var boxObject = GameObject.Find(suggestionVariable);
+				boxScript =  (box_script)  boxObject.GetComponent(typeof(box_script));
 				
 				
 					boxScript.setSuggestion("manual",(int)total);
@@ -1749,9 +1749,9 @@ public void centerZoom(int theBox){
 		/// </summary>
 		public void tileText(GameObject box){
 			
-			float xposition = box.transform.localPosition.y + .2f;
+			float yposition = box.transform.localPosition.y + .2f;
 			Vector3 tempPos = box.transform.localPosition;
-			tempPos.y = xposition;
+			tempPos.y = yposition;
 			box.transform.localPosition = tempPos				;
 			
 			
@@ -1772,10 +1772,10 @@ public void centerZoom(int theBox){
 			objArray[3] = "RightBoxText";
 			
 			
-			foreach(string indi in objArray) 
+			foreach(string panelName in objArray) 
 			{
 				GameObject theBox;
-				theBox = GameObject.Find(indi);
+				theBox = GameObject.Find(panelName);
 				
 				theBox.transform.Find("value").gameObject.GetComponent<Text>().color = new Color32(50,104,174,0);
 				theBox.transform.Find("number").gameObject.GetComponent<Text>().color = new Color32(50,104,174,0);
@@ -1796,26 +1796,26 @@ public void centerZoom(int theBox){
 			Vector3 tempPos;
 
 			float originalYval = .88f;
-			float xposition = originalYval;
+			float yposition = originalYval;
 			tempPos = GameObject.Find("TopBoxText").transform.localPosition;
-			tempPos.y = xposition;
+			tempPos.y = yposition;
 			GameObject.Find("TopBoxText").transform.localPosition = tempPos				;
 			
 			originalYval = -2.11f+.1f;
-			xposition = originalYval;
+			yposition = originalYval;
 			tempPos = GameObject.Find("BottomBoxText").transform.localPosition;
-			tempPos.y = xposition;
+			tempPos.y = yposition;
 			GameObject.Find("BottomBoxText").transform.localPosition = tempPos				;
 			
 			originalYval = -.53f+-.1f;
-			xposition = originalYval;
+			yposition = originalYval;
 			tempPos = GameObject.Find("LeftBoxText").transform.localPosition;
-			tempPos.y = xposition;
+			tempPos.y = yposition;
 			GameObject.Find("LeftBoxText").transform.localPosition = tempPos				;
 
-			xposition = originalYval;
+			yposition = originalYval;
 			tempPos = GameObject.Find("RightBoxText").transform.localPosition;
-			tempPos.y = xposition;
+			tempPos.y = yposition;
 			GameObject.Find("RightBoxText").transform.localPosition = tempPos				;
 			
 		}
@@ -2164,8 +2164,8 @@ public void centerZoom(int theBox){
 						/// </summary>
 						public virtual int getHighlightBoundary(object type){
 							
-							int cpo = 33;
-							int cpo_top = 1;
+							int highestBox = 33;
+							int lowestBox = 1;
 							
 							
 							if(Equals(type, "high"))
@@ -2176,14 +2176,14 @@ public void centerZoom(int theBox){
 									
 									if( (!Equals(numberArray[i], string.Empty)) && (numberArray[i]!=null) && Convert.ToInt32(numberArray[i]) > currentNumber && (!Equals(numberArray[i-1], string.Empty)) == true) { 
 										
-										cpo = i-1;
+										highestBox = i-1;
 										
 									}
 									
 								}
 								
 								
-								return cpo;
+								return highestBox;
 								
 							}else if(Equals(type, "low")) 	
 							{
@@ -2196,11 +2196,11 @@ public void centerZoom(int theBox){
 									// a value there instead of throwing, so the scan continues.
 									if( (!Equals(numberArray[i], string.Empty)) && (numberArray[i]!=null) && Convert.ToInt32(numberArray[i]) < currentNumber && (!Equals(numberArray[i-1], string.Empty)) == true) { 
 										
-										cpo_top = i+1;
+										lowestBox = i+1;
 									}
 								}
 								
-								return cpo_top;
+								return lowestBox;
 							}
 							
 							return 0;

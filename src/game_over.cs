@@ -16,11 +16,11 @@ public class game_over : MonoBehaviour
             if (PlayerPrefs.GetInt("score") > highscore) { topLabel.text = "NEW HIGH SCORE!";
                 PlayerPrefs.SetInt("high_score",PlayerPrefs.GetInt("score")); 
                 string timestamp = System.DateTime.Now.ToString();
-                string[] tm = null;
+                string[] words = null;
                 // Keeps only the date part before the first space of the current-culture DateTime
                 // string, then swaps slashes for dots.
-                tm = timestamp.Split(' ');
-                timestamp = tm[0].Replace("/", ".");
+                words = timestamp.Split(' ');
+                timestamp = words[0].Replace("/", ".");
                 PlayerPrefs.SetString("high_score_date", timestamp);
             }
         }

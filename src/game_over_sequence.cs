@@ -60,9 +60,9 @@ public class game_over_sequence : MonoBehaviour
 		GameOverSleep(GameObject.Find("settings"));
 	}
 
-	public virtual void GameOverSleep(GameObject obj)
+	public virtual void GameOverSleep(GameObject button)
 	{
-		SpriteRenderer spriteRenderer = (SpriteRenderer)(obj.GetComponent(typeof(SpriteRenderer)));
+		SpriteRenderer spriteRenderer = (SpriteRenderer)(button.GetComponent(typeof(SpriteRenderer)));
 		// 20001 must stay above the cover's sorting order for these sprites to draw on top.
 		spriteRenderer.sortingOrder = 20001;
 	}

@@ -26,8 +26,8 @@ public class game_scene : MonoBehaviour
 	/// </summary>
 	public virtual void OnEnable()
 	{
-		game_controller component = (game_controller)(cam.GetComponent(typeof(game_controller)));
-		component.refresh();
+		game_controller controller = (game_controller)(cam.GetComponent(typeof(game_controller)));
+		controller.refresh();
 	}
 
 	public virtual void Main()

@@ -16,17 +16,17 @@ public class gameover_jackpot : MonoBehaviour
 
 	public virtual void Start()
 	{
-		string a = PlayerPrefs.GetString("jackpot");
+		string jackpot = PlayerPrefs.GetString("jackpot");
 		// "Playing for Fun" is a sentinel stored under the jackpot key; in that mode the jackpot
 		// label is removed rather than shown.
-		if (a == "Playing for Fun")
+		if (jackpot == "Playing for Fun")
 		{
 			Destroy(GameObject.Find("gameover_jackpot"));
 		}
 		else
 		{
-			Text component = (Text)(gameObject.GetComponent(typeof(Text)));
-			component.text = PlayerPrefs.GetString("jackpot");
+			Text label = (Text)(gameObject.GetComponent(typeof(Text)));
+			label.text = PlayerPrefs.GetString("jackpot");
 		}
 	}
 

@@ -18,10 +18,10 @@ public class gameover_score : MonoBehaviour
 	{
 		// Reads the score from the controller on "Game Camera" once at Start, so later score
 		// changes are not reflected.
-		GameObject gameObject = GameObject.Find("Game Camera");
-		game_controller component = (game_controller)(gameObject.GetComponent(typeof(game_controller)));
-		Text component2 = (Text)(this.gameObject.GetComponent(typeof(Text)));
-		component2.text = component.score.ToString();
+		GameObject gameCamera = GameObject.Find("Game Camera");
+		game_controller controller = (game_controller)(gameCamera.GetComponent(typeof(game_controller)));
+		Text label = (Text)(this.gameObject.GetComponent(typeof(Text)));
+		label.text = controller.score.ToString();
 	}
 
 	public virtual void Main()

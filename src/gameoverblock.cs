@@ -22,8 +22,8 @@ public class gameoverblock : MonoBehaviour
 	/// </summary>
 	public virtual System.Collections.IEnumerator OnCollisionEnter(Collision coll)
 	{
-		game_controller component = (game_controller)(GameObject.Find("Game Camera").GetComponent(typeof(game_controller)));
-		component.failureMechanism();
+		game_controller controller = (game_controller)(GameObject.Find("Game Camera").GetComponent(typeof(game_controller)));
+		controller.failureMechanism();
 		yield return new WaitForSeconds(4f);
 	}
 

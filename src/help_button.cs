@@ -42,8 +42,8 @@ public class help_button : MonoBehaviour
 		// The dialog object is activated before activateDialog is called, so its component runs on
 		// an active object.
 		GameHelp.SetActive(true);
-		help_dialog_controller component = (help_dialog_controller)(GameHelp.GetComponent(typeof(help_dialog_controller)));
-		component.activateDialog();
+		help_dialog_controller helpDialog = (help_dialog_controller)(GameHelp.GetComponent(typeof(help_dialog_controller)));
+		helpDialog.activateDialog();
 	}
 
 	public virtual void Main()

@@ -193,11 +193,11 @@ public class menu : MonoBehaviour
 	}
 	public virtual  void setPlayForFun (  )
 	{
-		 GameObject[] all_fun_items;
-		all_fun_items = GameObject.FindGameObjectsWithTag("play_for_jackpot");
-		for( int itemCount = (all_fun_items).Length, item = 0; item < itemCount; ++item )
+		 GameObject[] jackpot_items;
+		jackpot_items = GameObject.FindGameObjectsWithTag("play_for_jackpot");
+		for( int itemCount = (jackpot_items).Length, item = 0; item < itemCount; ++item )
 		{
-			Destroy(all_fun_items[item]);
+			Destroy(jackpot_items[item]);
 		}
 		locationPrompted = true;
 	}

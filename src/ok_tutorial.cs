@@ -23,8 +23,8 @@ public class ok_tutorial : MonoBehaviour
 	/// </summary>
 	public virtual void finishTutorial()
 	{
-		audiocontroller component = GameObject.Find("AudioController").GetComponent<audiocontroller>();
-		component.playButtonClick();
+		audiocontroller audio = GameObject.Find("AudioController").GetComponent<audiocontroller>();
+		audio.playButtonClick();
 	}
 
 	public virtual void Main()

@@ -18,9 +18,9 @@ public class pof_version_menu : MonoBehaviour
 	{
 		// Unlike pof_version, this reads the menu component's flag on "Main Camera" instead of
 		// PlayerPrefs.
-		GameObject gameObject = GameObject.Find("Main Camera");
-		menu component = (menu)(gameObject.GetComponent(typeof(menu)));
-		if (!component.play_for_fun)
+		GameObject mainCamera = GameObject.Find("Main Camera");
+		menu menuScript = (menu)(mainCamera.GetComponent(typeof(menu)));
+		if (!menuScript.play_for_fun)
 		{
 			Destroy(this.gameObject);
 		}

@@ -39,10 +39,10 @@ public class score_controller : MonoBehaviour
 	/// </summary>
 	public virtual void updateScore(string s)
 	{
-		Text text = (Text)(score.GetComponent(typeof(Text)));
-		text.text = s;
-		Text text2 = (Text)(outline.GetComponent(typeof(Text)));
-		text2.text = s;
+		Text scoreText = (Text)(score.GetComponent(typeof(Text)));
+		scoreText.text = s;
+		Text outlineText = (Text)(outline.GetComponent(typeof(Text)));
+		outlineText.text = s;
 	}
 
 	public virtual void GameOverSleep()

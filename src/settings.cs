@@ -70,11 +70,11 @@ public class settings : MonoBehaviour
     /// </summary>
     public virtual void  setPlayForFun()
 {
-    GameObject[] remove_cents = null;
-    remove_cents = GameObject.FindGameObjectsWithTag("play_for_jackpot");
-    for (int i = 0; i < remove_cents.Length; i++)
+    GameObject[] jackpot_items = null;
+    jackpot_items = GameObject.FindGameObjectsWithTag("play_for_jackpot");
+    for (int i = 0; i < jackpot_items.Length; i++)
     {
-        Destroy(remove_cents[i]);
+        Destroy(jackpot_items[i]);
     }
 }
 
