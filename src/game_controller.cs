@@ -411,7 +411,6 @@ public class game_controller : MonoBehaviour {
             
             game_online = false;
             json response = json.fromString(download.text);
-            string status = response.getString("status");
             string title = response.getString("title");
             string message = response.getString("message");
 
@@ -1135,11 +1134,9 @@ public void setSuggestions(int startBox, int type){
 
 			box_script boxScript = null;
 
-			string suggestionVariable = null;
 
 			for(int i=startBox; i<stopper; i++){
 
-				suggestionVariable="box_"+i.ToString();
 
 			
 
@@ -1688,10 +1685,7 @@ public void centerZoom(int theBox){
 				boxAfter.SetActive(true);
 			
 			
-			int prev = ((box_script)box[theBox].GetComponent(typeof(box_script))).boxVal;
 			
-			if(theBox != 1 && Convert.ToInt32(this.numberArray[nbox]) != null && Convert.ToInt32(this.numberArray[nbox]) > 0)
-				prev = ((box_script)box[nbox].GetComponent(typeof(box_script))).boxVal;
 		}
 		
 

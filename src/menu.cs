@@ -306,8 +306,6 @@ public class menu : MonoBehaviour
 			}
 			 json response;
 			response = json.fromString(download.text);
-			 string status;
-			status = response.getString("status");
 			 string title;
 			title = response.getString("title");
 			 string message;
@@ -879,10 +877,6 @@ public class menu : MonoBehaviour
 				 json bonus_info;
 				bonus_info = null;
 				bonus_info = json.fromString(download.text);
-				 int i;
-				i = 0;
-				 json b;
-				b = bonus_info.getObject(i);
 				Debug.Log("Multiplier is "+bonus_info.getString("multiplier"));
 				// Any multiplier other than "0" replaces the shown jackpot with the bonus jackpot
 				// and shows the bonus tag.
