@@ -54,7 +54,7 @@ public class contact_row_script : MonoBehaviour
     /// A null action syncs the tag from the current toggle state. "select" and "deselect" force
     /// both the toggle and the tag, and any other string does nothing.
     /// </summary>
-    public virtual Type changeTag(string action) {
+    public virtual void changeTag(string action) {
         if(action == null)
             if(toggle.isOn)
                 gameObject.tag = "contact-selected";
@@ -68,7 +68,6 @@ public class contact_row_script : MonoBehaviour
             toggle.isOn = false;
             gameObject.tag = "contact";
         }
-        return typeof(void);
     }
 
     public virtual void Main() {

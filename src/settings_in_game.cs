@@ -17,13 +17,9 @@ public class settings_in_game : MonoBehaviour
     public Sprite simplesuggestions_on;
     public Sprite simplesuggestions_off;
     public Camera cam;
-    /// <summary>
-    /// Held as object and cast back to bool where used; updateMenuButtons always stores a bool, so
-    /// the casts assume it ran first.
-    /// </summary>
-    public System.Object suggestions_enabled;
-    public System.Object highlighting_enabled;
-    public System.Object sound_enabled;
+    public bool suggestions_enabled;
+    public bool highlighting_enabled;
+    public bool sound_enabled;
     public bool simplesuggestions_enabled;
 
     public virtual void  Start()
@@ -76,21 +72,21 @@ public class settings_in_game : MonoBehaviour
     simplesuggestions_enabled = toBool(PlayerPrefs.GetString("simplesuggestions_on"));
     
     //tell game controller what state these toggles are in
-    ((game_controller)cam.GetComponent(typeof(game_controller))).sound_enabled = (bool)sound_enabled;
-    ((game_controller)cam.GetComponent(typeof(game_controller))).suggestions_enabled = (bool)suggestions_enabled;
-    ((game_controller)cam.GetComponent(typeof(game_controller))).highlighting_enabled = (bool)highlighting_enabled;
+    ((game_controller)cam.GetComponent(typeof(game_controller))).sound_enabled = sound_enabled;
+    ((game_controller)cam.GetComponent(typeof(game_controller))).suggestions_enabled = suggestions_enabled;
+    ((game_controller)cam.GetComponent(typeof(game_controller))).highlighting_enabled = highlighting_enabled;
     
     //tell game controller what state the simple suggestions are in
     ((game_controller)cam.GetComponent(typeof(game_controller))).simplesuggestions_enabled = simplesuggestions_enabled;
     
     //if the sound is enabled
-    if ((bool)sound_enabled)
+    if (sound_enabled)
         ((SpriteRenderer)GameObject.Find("sound").GetComponent(typeof(SpriteRenderer))).sprite = sound_on;
     else
         ((SpriteRenderer)GameObject.Find("sound").GetComponent(typeof(SpriteRenderer))).sprite = sound_off;
     
     //if the suggestions are on
-    if ((bool)suggestions_enabled)
+    if (suggestions_enabled)
     {
         ((SpriteRenderer)GameObject.Find("suggestions").GetComponent(typeof(SpriteRenderer))).sprite = suggestions_on;
         suggestionstoggle.SetActive(true);
@@ -102,19 +98,19 @@ public class settings_in_game : MonoBehaviour
     }
     
     //if the highlighting is enabled
-    if ((bool)highlighting_enabled)
+    if (highlighting_enabled)
         ((SpriteRenderer)GameObject.Find("highlighting").GetComponent(typeof(SpriteRenderer))).sprite = highlighting_on;
     else
         ((SpriteRenderer)GameObject.Find("highlighting").GetComponent(typeof(SpriteRenderer))).sprite = highlighting_off;
     
     //if simple suggestions and suggestions are both on, display simple suggestions ON
-    if (simplesuggestions_enabled && (bool)suggestions_enabled)
+    if (simplesuggestions_enabled && suggestions_enabled)
     {
         ((SpriteRenderer)suggestionstoggle.GetComponent(typeof(SpriteRenderer))).sprite = simplesuggestions_on;
         suggestionstoggle.SetActive(true);
     }
     
-    else if (!simplesuggestions_enabled && (bool)suggestions_enabled)
+    else if (!simplesuggestions_enabled && suggestions_enabled)
         ((SpriteRenderer)suggestionstoggle.GetComponent(typeof(SpriteRenderer))).sprite = simplesuggestions_off;
 }
 
