@@ -489,9 +489,9 @@ public class game_controller : MonoBehaviour {
 		{
 			// The timestamps are compared as 14-digit numbers. A gap under 2 drops the request, so
 			// a double tap does not send two drops.
-			long last_random = (System.Convert.ToInt64(System.DateTime.Now.ToString("yyyyMMddHHmmss")) - System.Convert.ToInt64(PlayerPrefs.GetString("last_random")));
+			long sinceLastRandom = (System.Convert.ToInt64(System.DateTime.Now.ToString("yyyyMMddHHmmss")) - System.Convert.ToInt64(PlayerPrefs.GetString("last_random")));
 			
-			if(last_random<2){
+			if(sinceLastRandom<2){
 				
 				yield break;
 			}
@@ -1301,16 +1301,16 @@ public void initialSuggestions(){
 /// </summary>
 public void tryExit(){
 	
-	int lastExit=4;
+	int sinceLastExit=4;
 	if(PlayerPrefs.HasKey("last_exit")){
 		
-		 lastExit = (int)(System.Convert.ToInt64(System.DateTime.Now.ToString("yyyyMMddHHmmss")) - System.Convert.ToInt64(PlayerPrefs.GetString("last_exit")));
+		 sinceLastExit = (int)(System.Convert.ToInt64(System.DateTime.Now.ToString("yyyyMMddHHmmss")) - System.Convert.ToInt64(PlayerPrefs.GetString("last_exit")));
 			
 		
 	}
 	
 	
-	if(lastExit<3){
+	if(sinceLastExit<3){
 
         return;
 	}
@@ -1871,16 +1871,16 @@ public void centerZoom(int theBox){
             exit_prompt = true;
             
             
-            object title = null;
-            object message = null;
+            object question = null;
+            string cancelLabel = null;
             
-            title = "Are you sure you want to end this game?";
-            message = "Cancel";
+            question = "Are you sure you want to end this game?";
+            cancelLabel = "Cancel";
             
             
             newDialog = Instantiate( dialog ,new Vector2(0,0),Quaternion.identity);
             var dialogC = (dialog_controller) newDialog.GetComponent(typeof(dialog_controller));
-            dialogC.setContext("Return to Main Menu",title,(string)message,"Okay");
+            dialogC.setContext("Return to Main Menu",question,cancelLabel,"Okay");
             
             
             
